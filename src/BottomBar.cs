@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Xml.Serialization;
 
-using GameTypes;
 
 [System.Serializable]
 public class BottomBar {

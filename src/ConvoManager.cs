@@ -551,7 +551,7 @@ public class ConvoManager : MonoBehaviour {
 
         // In first person, the camera snaps back to its look-at point, because SwapConvoCamera may
         // have moved it.
-        if (GameManager.Instance.Player.GetComponent<TP_Controller>().ControlMode == TP_Controller.ControlModes.FirstPerson) {
+        if (GameManager.Instance.Player.GetComponent<TP_Controller>().ControlMode == TP_Controller.ControlType.FPS) {
             GameManager.Instance.Player.GetComponentInChildren<FP_Camera>().MyCamera.transform.position = GameManager.Instance.Player.GetComponentInChildren<FP_Camera>().TargetLookAt.transform.position;
         }
 

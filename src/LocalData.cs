@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameTypes;
 using System.Xml.Serialization;
 
 //=======================================================

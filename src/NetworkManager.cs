@@ -72,7 +72,7 @@ public class NetworkManager : MonoBehaviour
         {
             // A player set up as a client never hosts, so pressing this while disconnected does
             // nothing.
-            if (gameManager.ShellPlayback.CurrentGameType == ShellPlayback.GameType.Client)
+            if (gameManager.ShellPlayback.CurrentConnectionType == ShellPlayback.ConnectionType.Client)
             {
                 return;
             }

@@ -121,7 +121,7 @@ public class TP_Animator : MonoBehaviour
         // Changing enabled does not stop the rest of this call. State is still evaluated this
         // frame, and the change only takes effect from the next frame.
         if (networkView.isMine
-            || gameManager.ShellPlayback.CurrentGameType == GameType.SINGLEPLAYER)
+            || gameManager.ShellPlayback.CurrentGameType == ShellPlayback.GameType.SinglePlayer)
         {
             enabled = true;
         }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
-using DyadicSnipits;
-using DyadicSnipits.LoadSaveAndSerialise;
+using NorsaNex.LoadSaveAndSerialise;
 using System.Collections.Generic;
 
 /// <summary>
@@ -278,7 +277,7 @@ public class TriggerScript : MonoBehaviour {
 		if (convoManager.PlayingConversation) {
 			return;
 		}
-		if(sceneManager.State != SceneManager.ActionState.Null) {
+		if(sceneManager.State != SceneManager.ActionState.Nothing) {
 			return;
 		}
 
@@ -302,7 +301,7 @@ public class TriggerScript : MonoBehaviour {
 		if (convoManager.PlayingConversation) {
 			return;
 		}
-		if (sceneManager.State != SceneManager.ActionState.Null) {
+		if (sceneManager.State != SceneManager.ActionState.Nothing) {
 			return;
 		}
 		if (showActionName) {

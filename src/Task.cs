@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+[System.Serializable]
+public class Task
+{
+    public string Name;
+    public string Description;
+    public bool Completed;
+    public List<SubTask> SubTasks = new List<SubTask>();
+}
