@@ -628,7 +628,7 @@ public class GameManager : MonoBehaviour
 					
 					if (GUILayout.Button(interfaceStrings.GUILanguages[GameSettings.Instance.CurrentLanguage].ButtonStrings.HelpSubSettingButton, GUILayout.Height(30.0f), GUILayout.Width((float)ShellInterface.helpButtonWidth)))
 					{
-						ShellPlayback.CurrentSubScreen = ShellPlayback.SettingSubScreen.Information;
+						ShellPlayback.CurrentSubScreen = ShellPlayback.SettingSubScreen.Help;
 					}
 					
 					GUILayout.EndHorizontal();

@@ -141,16 +141,32 @@ namespace UnityEngine
         public bool IsName(string name) { return name == state; }
     }
 
-    /// <summary>Keeps its parameters; there is no controller asset, so its state is always Idle.</summary>
+    /// <summary>Keeps its parameters; there is no controller asset, so its state is always Idle.
+    /// The host may stand in for a clip's animation events: when a bool parameter is set to a
+    /// value, the named message is sent with each state, one a frame, as the clip would.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        public readonly List<AnimationEventStandIn> Events = new List<AnimationEventStandIn>();
         public static int StringToHash(string name) { return name.GetHashCode(); }
         public void SetFloat(string name, float value) { parameters[name] = value; }
-        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public void SetBool(string name, bool value)
+        {
+            parameters[name] = value;
+            foreach (AnimationEventStandIn e in Events)
+                if (e.Parameter == name && e.Value == value)
+                    foreach (string state in e.States) Engine.Later(gameObject, e.Message, state);
+        }
         public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) ? (float)v : 0f; }
         public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo("Idle"); }
+    }
+
+    public class AnimationEventStandIn
+    {
+        public string Parameter, Message;
+        public bool Value;
+        public string[] States;
     }
 
     public class AnimationState { public float time; }

@@ -79,8 +79,9 @@ namespace UnityEngine
 
         /// <summary>Host: what the last frame drew, one control a line.</summary>
         public static string Outline { get; private set; }
-        /// <summary>Host: a click on the next button drawn with this text, tooltip or texture name.</summary>
-        public static void Click(string text) { pendingClick = text; }
+        /// <summary>Host: a click on the next button drawn with this text, tooltip or texture name;
+        /// the mouse rests there afterwards.</summary>
+        public static void Click(string text) { pendingClick = text; hoverTarget = text; }
         /// <summary>Host: the mouse rests on the control with this text, tooltip or texture name.</summary>
         public static void Hover(string text) { hoverTarget = text; }
         public static void SetField(int number, string value) { fieldValues[number] = value; }

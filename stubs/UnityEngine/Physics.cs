@@ -57,7 +57,8 @@ namespace UnityEngine
     {
         public float height = 2f, radius = 0.5f;
         public bool isGrounded { get; private set; }
-        internal readonly HashSet<Collider> touching = new HashSet<Collider>();
+        /// <summary>The trigger boxes it stands in (for the host's view of the world).</summary>
+        public readonly HashSet<Collider> touching = new HashSet<Collider>();
         internal override Vector3 Size { get { return new Vector3(radius * 2, height, radius * 2); } }
 
         public void Move(Vector3 motion)
