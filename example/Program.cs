@@ -134,6 +134,10 @@ public static class Program
             InteractiveObject io = go.GetComponent<InteractiveObject>();
             if (io != null && io.LineOfSight) seen = go.name + " (shader " + go.GetComponent<Renderer>().material.shader.name + ")";
         }
-        return "world: " + t.name + " at " + t.position + " heading " + Mathf.Round(t.eulerAngles.y) + " | in: " + (inside.Count == 0 ? "-" : string.Join(", ", inside)) + " | sees: " + seen;
+        string line = "world: " + t.name + " at " + t.position + " heading " + Mathf.Round(t.eulerAngles.y) + " | in: " + (inside.Count == 0 ? "-" : string.Join(", ", inside)) + " | sees: " + seen;
+        RaycastHit hit;
+        if (gm.ShellPlayback.CurrentGameScreen == ShellPlayback.GameScreen.Reading && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
+            line += " | mouse on: " + hit.collider.name + (hit.collider.GetComponent<Renderer>() == null ? "" : " (texture " + hit.collider.GetComponent<Renderer>().material.mainTexture + ")");
+        return line;
     }
 }

@@ -30,11 +30,12 @@ public static class Scene
         return b;
     }
 
-    /// <summary>A trigger volume across the corridor, 3 deep, around z.</summary>
+    /// <summary>A trigger volume across the corridor, 2 deep, around z; spots stand 3 apart, so
+    /// the player never stands in two.</summary>
     static GameObject Spot(string name, float z)
     {
         GameObject go = Make(name, 0.5f, 0, z);
-        Box(go, 5, 2.5f, 3, true);
+        Box(go, 5, 2.5f, 2, true);
         return go;
     }
 
@@ -138,7 +139,7 @@ public static class Scene
         TaskManager tasks = manager.AddComponent<TaskManager>();
         tasks.PerformingActivity = activity;
         tasks.DisplayCurrentTask = true;
-        tasks.MissionGUI = new MissionGUI();
+        tasks.MissionGUI = new MissionGUI { CompletedTask = Tex("TickDone"), WorkingTask = Tex("TickOpen") };
         manager.AddComponent<SceneManager>();
         ConvoManager convo = manager.AddComponent<ConvoManager>();
         convo.ConvoGUI = new ConvoGUI();
@@ -252,12 +253,7 @@ public static class Scene
         Poster("RightsPoster", "RightsPosterFace", "Rights", 43, "Read the rights poster");
         Poster("JobsPoster", "JobsPosterFace", "Jobs", 40, "Read the jobs poster");
         // Cabinet is built first so the coat rack can name it as its destination.
-        GameObject cabinet = Cabinet(19);
-
-        Interaction_Open letterbox = Spot("Letterbox", 37).AddComponent<Interaction_Open>();
-        letterbox.IgnoreList = new List<string>();
-        letterbox.Messages = Messages(null, "You took the letter from the letterbox.");
-        letterbox.Inventory = new InteractionInventory { Local = Items(5, "Letter") };
+        GameObject cabinet = Cabinet(37);
 
         Interaction_Cache coats = Spot("CoatRack", 34).AddComponent<Interaction_Cache>();
         coats.IgnoreList = new List<string>();
@@ -268,7 +264,7 @@ public static class Scene
         Pickup("KeyPickup", 31, "Key", "You picked up the office key.");
 
         DoorTrigger door = Spot("WaitingRoomDoor", 28).AddComponent<DoorTrigger>();
-        door.DoorTransform = Panel("WaitingRoomDoorPanel", 0.5f, 26.4f, 5).transform;
+        door.DoorTransform = Panel("WaitingRoomDoorPanel", 0.5f, 26.6f, 5).transform;
         door.DoorType = DoorTrigger.DoorTypes.Slide;
         door.OffsetPos = new Vector3(0, 2.6f, 0);
         door.OpeningSpeed = 2;
@@ -282,13 +278,18 @@ public static class Scene
         badge.Effects = new InteractionEffects { SetsAccessLevel = 1 };
 
         MultiDoorTrigger doors = Spot("OfficeDoors", 22).AddComponent<MultiDoorTrigger>();
-        doors.DoorTransform = new List<Transform> { Panel("OfficeDoorLeft", -0.75f, 20.4f, 2.5f).transform, Panel("OfficeDoorRight", 1.75f, 20.4f, 2.5f).transform };
+        doors.DoorTransform = new List<Transform> { Panel("OfficeDoorLeft", -0.75f, 20.6f, 2.5f).transform, Panel("OfficeDoorRight", 1.75f, 20.6f, 2.5f).transform };
         doors.OffsetPos = new List<Vector3> { new Vector3(-2.5f, 0, 0), new Vector3(2.5f, 0, 0) };
         doors.DoorType = MultiDoorTrigger.DoorTypes.Slide;
         doors.OpeningSpeed = 2;
         doors.AccessLevel = 1;
         doors.IgnoreList = new List<string>();
         doors.ErrorMessages = Words("You need a key for these doors.", "Your access level is too low.");
+
+        Interaction_Open letterbox = Spot("Letterbox", 19).AddComponent<Interaction_Open>();
+        letterbox.IgnoreList = new List<string>();
+        letterbox.Messages = Messages(null, "You took your interview invitation from the letterbox.");
+        letterbox.Inventory = new InteractionInventory { Local = Items(5, "Invitation") };
 
         Interaction_Read cv = Reader("CVReader", "NewCVFace", "CV", 16, "Read your CV");
         Box(Make("IDCard", 3, 1.2f, 15.2f), 0.1f, 0.5f, 0.5f, false).gameObject.AddComponent<Renderer>();
@@ -297,17 +298,17 @@ public static class Scene
 
         Interaction_Door interviewDoor = Spot("InterviewDoor", 10).AddComponent<Interaction_Door>();
         interviewDoor.IgnoreList = new List<string>();
-        interviewDoor.RequiredItem = "Key";
+        interviewDoor.RequiredItem = "Invitation";
         interviewDoor.isLocked = true;
-        interviewDoor.Messages = Messages("The interview room is locked.", null);
+        interviewDoor.Messages = Messages("Show your invitation to enter the interview room.", null);
         interviewDoor.DoorType = Interaction_Door.DoorTypes.Slide;
         interviewDoor.OpeningSpeed = 2;
-        interviewDoor.Doors = new List<DoorObject> { new DoorObject { DoorTransform = Panel("InterviewDoorPanel", 0.5f, 8.4f, 5).transform, OffsetPos = new Vector3(0, 2.6f, 0) } };
+        interviewDoor.Doors = new List<DoorObject> { new DoorObject { DoorTransform = Panel("InterviewDoorPanel", 0.5f, 8.6f, 5).transform, OffsetPos = new Vector3(0, 2.6f, 0) } };
 
         ZoneTrigger zone = Spot("InterviewRoomZone", 5.5f).AddComponent<ZoneTrigger>();
         zone.ZoneName = "Interview room";
         zone.TextureID = 1;
-        zone.RequiredItemsList = new[] { "Map" };
+        zone.RequiredItemsList = new[] { "Notebook" };
         zone.AlertConvoStarts = Words("InterviewTrigger,alert");
         zone.ZoneTaskUpdates = new List<ZoneTaskUpdate> { new ZoneTaskUpdate {
             CurrentTask = "Go and speak to the interviewers", CurrentSubTask = "Read the transport poster",
@@ -369,6 +370,7 @@ public static class Scene
         open.NeedsKey = true;
         open.KeyName = "Key";
         open.IgnoreList = new List<string>();
+        open.CacheInventory = Items(4);
         InventoryScript store = cabinet.AddComponent<InventoryScript>();
         store.ExternalFile = "Cabinet.xml";
         store.IsOpen = false;
@@ -387,7 +389,8 @@ public static class Scene
         Interviewer("Conor", 0.89f, -0.89f, 59, new Color(0.6f, 0.8f, 1f));
         Interviewer("Deirdre", 1.92f, -1.45f, 0, new Color(1f, 0.7f, 0.9f));
 
-        string[] clips = { "hello", "alert", "name", "why", "strengths", "weakness", "experience", "gap", "unsure", "absent", "offensive", "future", "fit", "questions", "handshake", "sit", "goodbye" };
+        List<string> clips = Words("notready", "alert", "hello", "handshake", "sit", "pen", "goodbye");
+        for (int q = 1; q <= 14; q++) clips.Add("q" + q);
         foreach (string set in new[] { "SoundsIrish", "SoundsEnglish", "SoundsDeutsch" })
         {
             GameObject sounds = Make(set, 0, 0, 0);
@@ -411,6 +414,7 @@ public static class Scene
         person.AddComponent<Animator>();
         person.AddComponent<TP_Animator>();
         person.AddComponent<NetworkView>();
+        person.AddComponent<InventoryScript>().Inventory = Items(4);
         GameObject view = Make(name + "TalkCam", 0, 1.6f, 1.5f, person);
         view.transform.localRotation = Quaternion.Euler(0, 180, 0);
         view.tag = "TalkCam";

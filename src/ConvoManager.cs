@@ -597,8 +597,10 @@ public class ConvoManager : MonoBehaviour {
         if (WorkingElement.IsQuestion) {
             goTo = WorkingAnswer.GoToName;
             // ConversationScore is never reset in this class, so it accumulates across
-            // conversations. drawScoreBar copies it into scoreAB.
+            // conversations. scoreAB follows it here, so the summary written below counts this
+            // answer too.
             ConversationScore = ConversationScore + WorkingAnswer.AnswerWeighting;
+            scoreAB = ConversationScore;
 
             // Play different feedback sounds if wrong answer is given
             if(WorkingAnswer.AnswerWeighting == 0)

@@ -53,7 +53,9 @@ public class Interaction_Pickup : Interaction
 
 		InventoryManager.Instance.PlayerInventory.Items.Add(item);
 		// Deactivated after the item is added, so this object stops receiving updates and GUI
-		// calls.
+		// calls. It is never left, so it gives up the active-interaction slot itself.
+		if (GameManager.Instance.CurrentActiveInteraction == this)
+			GameManager.Instance.CurrentActiveInteraction = null;
 		gameObject.SetActive(false);
 	}
 

@@ -102,8 +102,48 @@ public class InventoryManager : MonoBehaviour {
     	}
 	}
 	
+	/// <summary>
+	/// The inventory screen: the player's items beside the open cache's. Clicking an item moves it
+	/// to the other side, if that side has room.
+	/// </summary>
 	void OnGUI()
 	{
+		if(GameManager.Instance.ShellPlayback.CurrentGameScreen != ShellPlayback.GameScreen.Inventory)
+			return;
+
+		OptionsGUI frame = GameManager.Instance.ShellInterface.OptionsGUI;
+		GUILayout.BeginArea(new Rect((Screen.width - frame.FrameWidth) / 2, (Screen.height - frame.FrameHeight) / 2, frame.FrameWidth, frame.FrameHeight), "Inventory", GUI.skin.box);
+		GUILayout.BeginHorizontal();
+
+		GUILayout.BeginVertical();
+		GUILayout.Label(PlayerInventory.Items.Count + "/" + PlayerInventory.MaxNumberOfItems);
+		for(int i = 0; i < PlayerInventory.Items.Count; i++)
+		{
+			if(GUILayout.Button(PlayerInventory.Items[i].Name + " >") && CacheInventory != null)
+			{
+				MoveFromPlayerToCacheByID(i);
+				break;
+			}
+		}
+		GUILayout.EndVertical();
+
+		if(CacheInventory != null)
+		{
+			GUILayout.BeginVertical();
+			GUILayout.Label(CacheInventory.Items.Count + "/" + CacheInventory.MaxNumberOfItems);
+			for(int i = 0; i < CacheInventory.Items.Count; i++)
+			{
+				if(GUILayout.Button("< " + CacheInventory.Items[i].Name))
+				{
+					MoveFromCacheToPlayerByID(i);
+					break;
+				}
+			}
+			GUILayout.EndVertical();
+		}
+
+		GUILayout.EndHorizontal();
+		GUILayout.EndArea();
 	}
 	
 	void GameManager_GameStartedEvent ()

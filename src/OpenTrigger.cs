@@ -184,11 +184,11 @@ public class OpenTrigger : MonoBehaviour {
         }
 
         // -1 is treated as "key not present"; any other result counts as present.
-        if (NeedsKey && SceneManager.Instance.IsItemInWorkingInventory(KeyName) == -1) {
+        if (NeedsKey && InventoryManager.Instance.IsItemInInventory(KeyName) == -1) {
             return;
         }
 
-        if (NeedsKey && SceneManager.Instance.IsItemInWorkingInventory(KeyName) != -1) {
+        if (NeedsKey && InventoryManager.Instance.IsItemInInventory(KeyName) != -1) {
             NeedsKey = false;
         }
 
@@ -208,11 +208,11 @@ public class OpenTrigger : MonoBehaviour {
                 actionText = "Close";
             }
 
-            else if (NeedsKey && SceneManager.Instance.IsItemInWorkingInventory(KeyName)==-1) {
+            else if (NeedsKey && InventoryManager.Instance.IsItemInInventory(KeyName)==-1) {
                 actionText = "Locked";
             }
 
-            else if (NeedsKey && SceneManager.Instance.IsItemInWorkingInventory(KeyName) == 1) {
+            else if (NeedsKey && InventoryManager.Instance.IsItemInInventory(KeyName) != -1) {
                 actionText = "Un-Lock";
             }
 

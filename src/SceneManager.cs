@@ -86,6 +86,7 @@ public class SceneManager : MonoBehaviour
         SceneManager.GameEndedEvent += new SceneManager.GameEndedEventHandler(SceneManager_GameEndedEvent);
         SceneManager.GameFeedbackEvent += new SceneManager.GameFeedbackEventHandler(SceneManager_GameFeedbackEvent);
         SceneManager.UpdateFeedbackEvent += new SceneManager.UpdateFeedbackEventHandler(SceneManager_UpdateFeedbackEvent);
+        ShellPlayback.ScreenUpdateEvent += new ShellPlayback.ScreenUpdateEventHandler(SceneManager_ScreenUpdateEvent);
 	}
 	
 	// Update is called once per frame
@@ -182,6 +183,15 @@ public class SceneManager : MonoBehaviour
 
     void SceneManager_UpdateFeedbackEvent(FeedbackData feedback)
     {}
+
+    /// <summary>
+    /// The game's feedback is worked out when the game reaches the Feedback screen.
+    /// </summary>
+    void SceneManager_ScreenUpdateEvent(ShellPlayback.GameScreen screen)
+    {
+        if (screen == ShellPlayback.GameScreen.Feedback && GameFeedbackEvent != null)
+            GameFeedbackEvent();
+    }
 
     /// <summary>
     /// Takes a snapshot of task counts from TaskManager and passes it to UpdateFeedbackEvent

@@ -113,7 +113,7 @@ public class TP_Controller : MonoBehaviour
 
         void TP_Controller_CameraChangedEvent(ControlType type)
         {
-            GameSettings.Instance.Configuration.LocalData.CameraMode = (int)ControlType.TPS;
+            GameSettings.Instance.Configuration.LocalData.CameraMode = (int)type;
             GameSettings.Instance.SaveDataToConfigFile();
             print(" Saved camera mode: " + (int)type + " to config settings");
         }

@@ -199,6 +199,39 @@ using NorsaNex.LoadSaveAndSerialise;
 		}
 		GUILayout.EndArea();
 		}
+
+	 // The mission screen lists the tasks, then the subtasks of the task shown, each with its state.
+	 if (GameManager.Instance.ShellPlayback.CurrentGameScreen == ShellPlayback.GameScreen.Mission) {
+
+		GUILayout.BeginArea(new Rect((Screen.width - MissionGUI.FrameWidth) / 2, (Screen.height - MissionGUI.FrameHeight) / 2, MissionGUI.FrameWidth, MissionGUI.FrameHeight), WorkingMission.Name, GUI.skin.box);
+		GUILayout.Space(MissionGUI.OffsetY);
+		GUILayout.BeginHorizontal();
+
+		GUILayout.BeginVertical(GUILayout.Width(MissionGUI.LeftBoxWidth));
+		foreach (Task task in WorkingMission.Tasks) {
+			GUILayout.BeginHorizontal();
+			GUILayout.Label(task.Completed ? MissionGUI.CompletedTask : MissionGUI.WorkingTask);
+			GUILayout.Label(task.Name);
+			GUILayout.EndHorizontal();
+		}
+		GUILayout.EndVertical();
+
+		GUILayout.BeginVertical(GUILayout.Width(MissionGUI.RightBoxWidth));
+		Task shownTask = WorkingMission.Tasks[DisplayTask];
+		GUILayout.Label(shownTask.Description);
+		subTaskScroll = GUILayout.BeginScrollView(subTaskScroll, false, true);
+		for (int i = 0; i < shownTask.SubTasks.Count; i++) {
+			GUILayout.BeginHorizontal();
+			GUILayout.Label(shownTask.SubTasks[i].Completed ? MissionGUI.CompletedTask : MissionGUI.WorkingTask);
+			GUILayout.Label((i == DisplaySubTask ? "> " : "") + shownTask.SubTasks[i].Name);
+			GUILayout.EndHorizontal();
+		}
+		GUILayout.EndScrollView();
+		GUILayout.EndVertical();
+
+		GUILayout.EndHorizontal();
+		GUILayout.EndArea();
+	 }
 		
 	}
 	

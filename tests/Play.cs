@@ -39,6 +39,27 @@ public sealed class Play
         return end < 0 ? Output.Substring(at) : Output.Substring(at, end - at);
     }
 
+    int cursor;
+
+    /// <summary>The next frame, after the one the last call found, printed after this command.</summary>
+    public string Next(string command)
+    {
+        int at = Output.IndexOf("=== " + command, cursor, StringComparison.Ordinal);
+        Assert.True(at >= 0, "no further frame for: " + command + "\n" + Output.Substring(cursor));
+        int end = Output.IndexOf("\n=== ", at + 4, StringComparison.Ordinal);
+        cursor = end < 0 ? Output.Length : end;
+        return Output.Substring(at, cursor - at);
+    }
+
+    /// <summary>The next frame in which the player stands in this trigger.</summary>
+    public string At(string trigger)
+    {
+        int at = Output.IndexOf("| in: " + trigger, cursor, StringComparison.Ordinal);
+        Assert.True(at >= 0, "the player never stands in " + trigger);
+        cursor = Output.LastIndexOf("\n=== ", at, StringComparison.Ordinal) + 1;
+        return Next("");
+    }
+
     public string File(string name) { return System.IO.File.ReadAllText(Path.Combine(Data, name)); }
 
     /// <summary>The commands that lead from the first-run screen into the game as Zeya.</summary>

@@ -143,7 +143,7 @@ namespace UnityEngine
 
     /// <summary>Keeps its parameters; there is no controller asset, so its state is always Idle.
     /// The host may stand in for a clip's animation events: when a bool parameter is set to a
-    /// value, the named message is sent with each state, one a frame, as the clip would.</summary>
+    /// value, the named message is sent with each state in turn, Seconds apart, as the clip would.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -155,7 +155,7 @@ namespace UnityEngine
             parameters[name] = value;
             foreach (AnimationEventStandIn e in Events)
                 if (e.Parameter == name && e.Value == value)
-                    foreach (string state in e.States) Engine.Later(gameObject, e.Message, state);
+                    for (int i = 0; i < e.States.Length; i++) Engine.SendLater(gameObject, e.Message, e.States[i], e.Seconds * (i + 1));
         }
         public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) ? (float)v : 0f; }
         public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
@@ -166,6 +166,7 @@ namespace UnityEngine
     {
         public string Parameter, Message;
         public bool Value;
+        public float Seconds = 0.5f;
         public string[] States;
     }
 

@@ -1,0 +1,193 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+/// <summary>Jobs 9-20: the building, walked through the start with typed commands. The player
+/// starts at the far end of the corridor; each waypoint is a number of frames walked from a
+/// standstill.</summary>
+public class WorldTests
+{
+    // From the spawn point: the transport, health and safety, rights and jobs posters, the
+    // cabinet, the coat rack, the key, the waiting room door, the badge reader, the office doors,
+    // the letterbox, the CV, the map, the interview room door, the zone and the interviewers.
+    static readonly Dictionary<string, int> Steps = new Dictionary<string, int> {
+        { "TransportPoster", 8 }, { "HandSPoster", 5 }, { "RightsPoster", 5 }, { "JobsPoster", 4 }, { "Cabinet", 4 },
+        { "CoatRack", 5 }, { "KeyPickup", 4 }, { "WaitingRoomDoor", 5 }, { "BadgeReader", 4 }, { "OfficeDoors", 5 },
+        { "Letterbox", 4 }, { "CVReader", 5 }, { "MapPickup", 4 }, { "InterviewDoor", 5 }, { "InterviewRoomZone", 6 }, { "InterviewTrigger", 6 } };
+
+    /// <summary>Walks from one waypoint to the next, doing what is asked at each on the way.</summary>
+    public static string[] Walk(string to, Dictionary<string, string[]> at = null)
+    {
+        List<string> commands = new List<string>(Play.IntoGame);
+        foreach (KeyValuePair<string, int> step in Steps)
+        {
+            commands.Add("wait 1");
+            commands.Add("axis Vertical 1 " + step.Value);
+            if (at != null && at.ContainsKey(step.Key)) commands.AddRange(at[step.Key]);
+            if (step.Key == to) break;
+        }
+        return commands.ToArray();
+    }
+
+    static readonly string[] Open = { "press Action", "wait 30" };
+
+    /// <summary>Everything done on the way: posters read, items taken, doors opened.</summary>
+    public static readonly Dictionary<string, string[]> Everything = new Dictionary<string, string[]> {
+        { "TransportPoster", new[] { "press Action", "press Action" } }, { "HandSPoster", new[] { "press Action", "press Action" } },
+        { "RightsPoster", new[] { "press Action", "press Action" } }, { "JobsPoster", new[] { "press Action", "press Action" } },
+        { "Letterbox", new[] { "press Action" } }, { "CoatRack", new[] { "press Action" } }, { "KeyPickup", new[] { "press Action" } },
+        { "WaitingRoomDoor", Open }, { "BadgeReader", new[] { "press Action" } }, { "OfficeDoors", Open },
+        { "CVReader", new[] { "press Action", "press Action" } }, { "MapPickup", new[] { "press Action", "press Show Map", "press Pause" } }, { "InterviewDoor", Open } };
+
+    static Dictionary<string, string[]> Except(params string[] skipped)
+    {
+        return Everything.Where(p => !skipped.Contains(p.Key)).ToDictionary(p => p.Key, p => p.Value);
+    }
+
+    [Fact]
+    public void EnteringGamePlaySpawnsTheChosenAvatarOnceAtASpawnPoint()
+    {
+        Play p = Play.Run(Play.IntoGame[0], Play.IntoGame[1], Play.IntoGame[2], Play.IntoGame[3], "wait 5");
+        string game = p.Frame("wait 5");
+        Assert.Matches(@"world: Zeya at \(-?0\.\d0, 0\.00, 55\.00\) heading 180 \| in: SpawnPoint\d", game);
+        Assert.Contains("View the posters", game);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Output, "Spawning Random Location"));
+    }
+
+    [Fact]
+    public void AxesWalkThePlayerJumpLiftsItAndTheCameraModeIsSaved()
+    {
+        Play p = Play.Run(Play.IntoGame[0], Play.IntoGame[1], Play.IntoGame[2], Play.IntoGame[3], "axis Vertical 1 8", "axis Vertical -1 3", "press Jump", "press Swap Camera");
+        Assert.Contains(", 49.50) heading 180", p.Frame("axis Vertical 1 8"));
+        Assert.Contains(", 49.80) heading 180", p.Frame("axis Vertical -1 3"));
+        Assert.Matches(@"world: Zeya at \([-0-9.]+, 0\.[1-9]\d", p.Frame("press Jump"));
+        Assert.Contains("<CameraMode>1</CameraMode>", p.File("StreamingAssets/Config.xml"));
+    }
+
+    [Fact]
+    public void TheObjectInSightIsHighlightedAndLosesItWhenPassed()
+    {
+        Play p = Play.Run(Play.IntoGame[0], Play.IntoGame[1], Play.IntoGame[2], Play.IntoGame[3], "wait 1", "axis Vertical 1 8");
+        Assert.Contains("sees: Plant (shader Outlined)", p.Frame("wait 1"));
+        Assert.Contains("sees: nothing", p.Frame("axis Vertical 1 8"));
+    }
+
+    [Fact]
+    public void ReadingAPosterMovesTheViewHighlightsItOpensItsPageAndCompletesItsSubtask()
+    {
+        Play p = Play.Run(Walk("TransportPoster", new Dictionary<string, string[]> {
+            { "TransportPoster", new[] { "press Action", "mouse 640 360", "mousedown", "mouseup", "press Show Mission" } } }));
+        Assert.Contains("Read", p.Frame("axis Vertical 1 8"));
+        Assert.Contains("screen Reading", p.Frame("press Action"));
+        Assert.Contains("mouse on: TransportPosterFace (texture TravelHLIreland)", p.Frame("mouse 640 360"));
+        string click = p.Frame("mousedown");
+        Assert.Contains("OpenURL: file://" + p.Data + "/StreamingAssets/Resources/Web/TransportIreland.htm", click);
+        Assert.Contains("screen GamePlay", click);
+        Assert.Contains("texture TickDone\n  Read the transport poster", p.Frame("press Show Mission"));
+    }
+
+    [Fact]
+    public void PickingUpTakesTheItemAndLeavesOtherPromptsWorking()
+    {
+        Play p = Play.Run(Walk("WaitingRoomDoor", new Dictionary<string, string[]> { { "KeyPickup", new[] { "press Action", "press Show Inventory", "press Pause" } } }));
+        Assert.Contains("You picked up the office key.", p.Frame("press Action"));
+        Assert.Contains("[Key >]", p.Frame("press Show Inventory"));
+        string door = p.Frame("axis Vertical 1 5");
+        Assert.Contains("in: WaitingRoomDoor", door);
+        Assert.Contains("\nOpen\n", door);
+    }
+
+    [Fact]
+    public void UseOpenAndCacheInteractionsCheckTheirItemAndRunTheirEffects()
+    {
+        Play p = Play.Run(Walk("OfficeDoors", Except("KeyPickup")));
+        Assert.Contains("The badge reader wants the office key.", p.Output);
+        Assert.Contains("\nAccess Denied\n", p.Frame("wait 30"));
+
+        p = Play.Run(Walk("Letterbox", Everything).Concat(new[] { "press Show Inventory" }).ToArray());
+        Assert.Contains("Access level 1 granted.", p.Output);
+        Assert.Contains("Your umbrella went to the cabinet.", p.Output);
+        Assert.Contains("You took your interview invitation from the letterbox.", p.Output);
+        Assert.Contains("[Invitation >]", p.Frame("press Show Inventory"));
+    }
+
+    [Fact]
+    public void DoorsTellWhatTheyNeedAndSlideOpen()
+    {
+        Play p = Play.Run(Walk("InterviewDoor", Except("Letterbox", "InterviewDoor")));
+        string door = p.Frame("axis Vertical 1 5");
+        Assert.Contains("in: InterviewDoor", door);
+        Assert.Contains("\nLocked\n", door);
+
+        p = Play.Run(Walk("InterviewDoor", Except("InterviewDoor")).Concat(new[] { "press Action", "wait 10", "wait 20", "axis Vertical 1 6" }).ToArray());
+        Assert.DoesNotContain("Locked", p.Frame("axis Vertical 1 5"));
+        Assert.Contains("Performing Door Action", p.Frame("press Action"));
+        Assert.Contains("\nClose\n", p.Frame("wait 20"));
+        Assert.Contains("in: InterviewRoomZone", p.Frame("axis Vertical 1 6"));
+    }
+
+    [Fact]
+    public void TheCabinetNeedsTheKeyThenOpensItsCacheAndItsStore()
+    {
+        Play p = Play.Run(Walk("KeyPickup", Everything).Concat(new[] { "axis Vertical -1 60", "press Action", "wait 25", "press Pause", "press Action", "wait 1" }).ToArray());
+        Assert.Contains("\nLocked\n", p.At("Cabinet"));
+        Assert.Contains("\nUn-Lock\n", p.Next("axis Vertical -1 60"));
+        string cache = p.Next("wait 25");
+        Assert.Contains("screen Inventory", cache);
+        Assert.Contains("0/4", cache);
+        Assert.Contains("\nView\n", p.Next("press Pause"));
+        string store = p.Next("wait 1");
+        Assert.Contains("screen Inventory", store);
+        Assert.Contains("[< Pen]", store);
+        Assert.Contains("[< Umbrella]", store);
+    }
+
+    [Fact]
+    public void TheInventoryScreenMovesItemsBothWaysWithinCapacity()
+    {
+        Play p = Play.Run(Walk("KeyPickup", Everything).Concat(new[] { "axis Vertical -1 60", "press Action", "wait 25", "click Key >", "click < Key", "press Show Inventory" }).ToArray());
+        string moved = p.Frame("click Key >");
+        Assert.Contains("[< Key]", moved);
+        Assert.Contains("1/4", moved);
+        Assert.Contains("[Key >]", p.Frame("click < Key"));
+        Assert.Contains("screen GamePlay", p.Frame("press Show Inventory"));
+    }
+
+    [Fact]
+    public void TheMapShowsItsMarkersOnceHeldAndSwapsToTheZonesMap()
+    {
+        Play p = Play.Run(Walk("InterviewRoomZone", Everything).Concat(new[] { "press Action", "press Action", "press Show Map", "press Right", "click Menu" }).ToArray());
+        Assert.Contains("SubTask: Pick up the map complete", p.Next("press Show Map"));
+        Assert.Contains("Entered zone: Interview room", p.At("InterviewRoomZone"));
+        string map = p.Next("press Show Map");
+        Assert.Contains("texture MapInterviewRoom", map);
+        Assert.Contains("[img:MarkerCloakroom tip:2]", map);
+        Assert.Contains("Posters about work hang here.", map);
+        Assert.Contains("You have not been there yet.", p.Next("press Right"));
+        Assert.Contains("screen QuickLinks", p.Next("click Menu"));
+    }
+
+    [Fact]
+    public void EnteringTheZoneWithoutANotebookPlaysTheAlertAndUpdatesTheTask()
+    {
+        Play p = Play.Run(Walk("InterviewRoomZone", Everything).Concat(new[] { "press Action", "press Action", "press Pause", "click IconHelp" }).ToArray());
+        string alert = p.At("InterviewRoomZone");
+        Assert.Contains("screen Conversation", alert);
+        Assert.Contains("Did you bring a notebook?", alert);
+        Assert.Contains("WorkingSubTask set to: Introduce yourself", alert);
+        Assert.Contains("screen Conversation", p.Next("press Action"));
+        Assert.Contains("screen GamePlay", p.Next("press Action"));
+        Assert.Contains("Introduce yourself", p.Next("click IconHelp"));
+    }
+
+    [Fact]
+    public void CompletingSubtasksCompletesAndAdvancesTasks()
+    {
+        Play p = Play.Run(Walk("MapPickup", Everything).Concat(new[] { "press Show Mission" }).ToArray());
+        Assert.Contains("WorkingTask set to: View the objects on the table in the interview room", p.Output);
+        Assert.Contains("WorkingTask set to: Go and speak to the interviewers", p.Next("press Show Map"));
+        Assert.Contains("\nGo and speak to the interviewers\n", p.Next("press Pause"));
+        string mission = p.Next("press Show Mission");
+        Assert.Contains("texture TickDone\n  View the posters\n  texture TickDone\n  View the objects on the table in the interview room\n  texture TickOpen\n  Go and speak to the interviewers", mission);
+    }
+}
