@@ -76,13 +76,16 @@ public static class Program
             case "press": Input.Press(rest); Run(2); break;
             case "axis":
                 if (w.Length != 4 || !float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out f) || !int.TryParse(w[3], out n)) return "axis <name> <value> <frames>";
-                Input.SetAxis(w[1], f); Run(n); Input.SetAxis(w[1], 0); break;
+                Input.SetAxis(w[1], f); Run(n); Input.SetAxis(w[1], 0); Run(1); break;
             case "mouse":
                 float x, y;
                 if (w.Length != 3 || !float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) || !float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) return "mouse <x> <y>";
                 Input.mousePosition = new Vector3(x, y, 0); Run(1); break;
             case "mousedown": Input.Hold("mouse0"); Run(1); break;
             case "mouseup": Input.Release("mouse0"); Run(1); break;
+            case "accident":
+                if (AccidentManager.Instance == null) return "no accident manager";
+                AccidentManager.Instance.ThrowNewAccidentEvent("example", rest); Run(1); break;
             case "wait":
                 if (w.Length != 2 || !int.TryParse(w[1], out n)) return "wait <frames>";
                 Run(n); break;
@@ -107,7 +110,7 @@ public static class Program
     {
         StringBuilder o = new StringBuilder();
         GameManager gm = GameManager.Instance;
-        o.AppendLine("=== " + command + " | frame " + Time.frameCount + " | screen " + (gm == null ? "-" : gm.ShellPlayback.CurrentGameScreen.ToString()) + " ===");
+        o.AppendLine("=== " + command + " | frame " + Time.frameCount + " | time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " | screen " + (gm == null ? "-" : gm.ShellPlayback.CurrentGameScreen.ToString()) + " ===");
         string printed;
         lock (log) { printed = log.ToString(); log.Clear(); }
         foreach (string line in printed.Split('\n'))
@@ -134,7 +137,8 @@ public static class Program
             InteractiveObject io = go.GetComponent<InteractiveObject>();
             if (io != null && io.LineOfSight) seen = go.name + " (shader " + go.GetComponent<Renderer>().material.shader.name + ")";
         }
-        string line = "world: " + t.name + " at " + t.position + " heading " + Mathf.Round(t.eulerAngles.y) + " | in: " + (inside.Count == 0 ? "-" : string.Join(", ", inside)) + " | sees: " + seen;
+        string line = "world: " + t.name + " at " + t.position + " heading " + Mathf.Round(t.eulerAngles.y) + " | in: " + (inside.Count == 0 ? "-" : string.Join(", ", inside)) + " | sees: " + seen
+            + " | camera at " + (Camera.main == null ? "-" : Camera.main.transform.position.ToString());
         RaycastHit hit;
         if (gm.ShellPlayback.CurrentGameScreen == ShellPlayback.GameScreen.Reading && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
             line += " | mouse on: " + hit.collider.name + (hit.collider.GetComponent<Renderer>() == null ? "" : " (texture " + hit.collider.GetComponent<Renderer>().material.mainTexture + ")");

@@ -115,8 +115,11 @@ public static class Scene
         return a;
     }
 
+    /// <summary>The interviewers come first, so their talk trigger updates before the managers
+    /// (Unity leaves that order to the scene).</summary>
     public static void Build()
     {
+        Interview();
         Shell();
         World();
     }
@@ -313,8 +316,6 @@ public static class Scene
         zone.ZoneTaskUpdates = new List<ZoneTaskUpdate> { new ZoneTaskUpdate {
             CurrentTask = "Go and speak to the interviewers", CurrentSubTask = "Read the transport poster",
             UpdatesTask = "Go and speak to the interviewers", UpdatesSubTask = "Introduce yourself" } };
-
-        Interview();
     }
 
     static GameObject Panel(string name, float x, float z, float width)

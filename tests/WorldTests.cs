@@ -37,7 +37,8 @@ public class WorldTests
         { "RightsPoster", new[] { "press Action", "press Action" } }, { "JobsPoster", new[] { "press Action", "press Action" } },
         { "Letterbox", new[] { "press Action" } }, { "CoatRack", new[] { "press Action" } }, { "KeyPickup", new[] { "press Action" } },
         { "WaitingRoomDoor", Open }, { "BadgeReader", new[] { "press Action" } }, { "OfficeDoors", Open },
-        { "CVReader", new[] { "press Action", "press Action" } }, { "MapPickup", new[] { "press Action", "press Show Map", "press Pause" } }, { "InterviewDoor", Open } };
+        { "CVReader", new[] { "press Action", "press Action" } }, { "MapPickup", new[] { "press Action", "press Show Map", "press Pause" } }, { "InterviewDoor", Open },
+        { "InterviewRoomZone", new[] { "press Action", "press Action" } } };
 
     static Dictionary<string, string[]> Except(params string[] skipped)
     {
@@ -156,7 +157,7 @@ public class WorldTests
     [Fact]
     public void TheMapShowsItsMarkersOnceHeldAndSwapsToTheZonesMap()
     {
-        Play p = Play.Run(Walk("InterviewRoomZone", Everything).Concat(new[] { "press Action", "press Action", "press Show Map", "press Right", "click Menu" }).ToArray());
+        Play p = Play.Run(Walk("InterviewRoomZone", Everything).Concat(new[] { "press Show Map", "press Right", "click Menu" }).ToArray());
         Assert.Contains("SubTask: Pick up the map complete", p.Next("press Show Map"));
         Assert.Contains("Entered zone: Interview room", p.At("InterviewRoomZone"));
         string map = p.Next("press Show Map");
@@ -170,7 +171,7 @@ public class WorldTests
     [Fact]
     public void EnteringTheZoneWithoutANotebookPlaysTheAlertAndUpdatesTheTask()
     {
-        Play p = Play.Run(Walk("InterviewRoomZone", Everything).Concat(new[] { "press Action", "press Action", "press Pause", "click IconHelp" }).ToArray());
+        Play p = Play.Run(Walk("InterviewRoomZone", Everything).Concat(new[] { "press Pause", "click IconHelp" }).ToArray());
         string alert = p.At("InterviewRoomZone");
         Assert.Contains("screen Conversation", alert);
         Assert.Contains("Did you bring a notebook?", alert);

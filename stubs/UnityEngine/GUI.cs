@@ -180,7 +180,7 @@ namespace UnityEngine
             return value;
         }
 
-        internal static void DoTexture(Texture t) { Line("texture " + (t == null ? "(none)" : t.name)); }
+        internal static void DoTexture(Texture t) { Line("texture " + (t == null ? "(none)" : t.name == string.Empty ? "(plain)" : t.name)); }
 
         public static bool Button(Rect position, string text) { return DoButton(new GUIContent(text)); }
         public static bool Button(Rect position, GUIContent content) { return DoButton(content); }
@@ -219,7 +219,7 @@ namespace UnityEngine
         public static void FlexibleSpace() { }
         public static void Space(float pixels) { }
 
-        public static void Label(string text, params GUILayoutOption[] options) { GUI.Line(text); }
+        public static void Label(string text, params GUILayoutOption[] options) { GUI.Line(GUI.color.r + GUI.color.g + GUI.color.b < 3 ? text + " (colour " + GUI.color + ")" : text); }
         public static void Label(Texture image, params GUILayoutOption[] options) { GUI.DoTexture(image); }
         public static bool Button(string text, params GUILayoutOption[] options) { return GUI.DoButton(new GUIContent(text)); }
         public static bool Button(GUIContent content, params GUILayoutOption[] options) { return GUI.DoButton(content); }
