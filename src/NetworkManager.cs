@@ -153,8 +153,8 @@ public class NetworkManager : MonoBehaviour
         {
             print("Stopping Server Search");
 
-            // Cleared before the socket closes so that the callback does not call BeginReceive on
-            // a closed client.
+            // Cleared before the socket closes so that the callback stops before it touches the
+            // closed client.
             listening = false;
             searchingForServer = false;
 
@@ -467,6 +467,9 @@ public class NetworkManager : MonoBehaviour
     // This is the callback for servers beacons
     private void ServerLookup(System.IAsyncResult result) 
     {
+        // StopServerSearch closes the socket, which completes the pending receive: stop here.
+        if (!this.listening) return;
+
         // Get the data
         byte[] receiveBytes = udpClient.EndReceive(result, ref remoteEnd);
         // The sender's address becomes the connect IP.

@@ -16,6 +16,17 @@ public sealed class Play
 
     public static Play Run(params string[] commands) { Play p = new Play(); p.Output = p.Start(true, commands).WaitForOutput(); return p; }
 
+    /// <summary>Runs the game with its Config.xml edited first (a first run lays the data out).</summary>
+    public static Play RunWithConfig(Func<string, string> edit, params string[] commands)
+    {
+        Play p = new Play();
+        p.Start(true).WaitForOutput();
+        string config = Path.Combine(p.Data, "StreamingAssets", "Config.xml");
+        System.IO.File.WriteAllText(config, edit(System.IO.File.ReadAllText(config)));
+        p.Output = p.Start(true, commands).WaitForOutput();
+        return p;
+    }
+
     /// <summary>Starts the game; realTime paces frames at the game's step, as two players need.</summary>
     public Process Start(bool fast, params string[] commands)
     {
@@ -28,6 +39,17 @@ public sealed class Play
         process.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
         process.StandardInput.Close();
         return process;
+    }
+
+    /// <summary>Two players on one LAN: two games at once, their frames paced at the game's
+    /// step, each with its own commands.</summary>
+    public static Play[] Together(string[] host, string[] client)
+    {
+        Play h = new Play(), c = new Play();
+        Process hp = h.Start(false, host), cp = c.Start(false, client);
+        h.Output = hp.WaitForOutput();
+        c.Output = cp.WaitForOutput();
+        return new[] { h, c };
     }
 
     /// <summary>The frame printed after the last command that starts with this text.</summary>

@@ -56,13 +56,20 @@ public class WorldTests
     }
 
     [Fact]
-    public void AxesWalkThePlayerJumpLiftsItAndTheCameraModeIsSaved()
+    public void AxesWalkThePlayerAndJumpLiftsIt()
     {
-        Play p = Play.Run(Play.IntoGame[0], Play.IntoGame[1], Play.IntoGame[2], Play.IntoGame[3], "axis Vertical 1 8", "axis Vertical -1 3", "press Jump", "press Swap Camera");
+        Play p = Play.Run(Play.IntoGame[0], Play.IntoGame[1], Play.IntoGame[2], Play.IntoGame[3], "axis Vertical 1 8", "axis Vertical -1 3", "press Jump");
         Assert.Contains(", 49.50) heading 180", p.Frame("axis Vertical 1 8"));
         Assert.Contains(", 49.80) heading 180", p.Frame("axis Vertical -1 3"));
         Assert.Matches(@"world: Zeya at \([-0-9.]+, 0\.[1-9]\d", p.Frame("press Jump"));
-        Assert.Contains("<CameraMode>1</CameraMode>", p.File("StreamingAssets/Config.xml"));
+    }
+
+    [Fact]
+    public void TheCameraModeGivenIsTheOneSaved()
+    {
+        Play p = Play.RunWithConfig(c => c.Replace("<CameraMode>1</CameraMode>", "<CameraMode>0</CameraMode>"), "wait 1");
+        Assert.Contains("Saved camera mode: 0 to config settings", p.Output);
+        Assert.Contains("<CameraMode>0</CameraMode>", p.File("StreamingAssets/Config.xml"));
     }
 
     [Fact]
@@ -90,12 +97,10 @@ public class WorldTests
     [Fact]
     public void PickingUpTakesTheItemAndLeavesOtherPromptsWorking()
     {
-        Play p = Play.Run(Walk("WaitingRoomDoor", new Dictionary<string, string[]> { { "KeyPickup", new[] { "press Action", "press Show Inventory", "press Pause" } } }));
-        Assert.Contains("You picked up the office key.", p.Frame("press Action"));
-        Assert.Contains("[Key >]", p.Frame("press Show Inventory"));
-        string door = p.Frame("axis Vertical 1 5");
-        Assert.Contains("in: WaitingRoomDoor", door);
-        Assert.Contains("\nOpen\n", door);
+        Play p = Play.Run(Walk("BadgeReader", new Dictionary<string, string[]> { { "KeyPickup", new[] { "press Action", "press Show Inventory", "press Pause" } }, { "WaitingRoomDoor", Open } }));
+        Assert.Contains("You picked up the office key.", p.Next("press Action"));
+        Assert.Contains("[Key >]", p.Next("press Show Inventory"));
+        Assert.Contains("\nUse\n", p.At("BadgeReader"));
     }
 
     [Fact]

@@ -1,0 +1,89 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>Jobs 24-28: two games in the test run's network namespace, as two players on a LAN.</summary>
+public class TwoPlayerTests
+{
+    static readonly string[] Host = { "click FlagIreland", "click Multiplayer", "click Set up a Server", "field 1 Interview Room", "click Start Server" };
+
+    [Fact]
+    public void AHostListensAnnouncesShowsItsDetailsOnPauseAndQuits()
+    {
+        Play p = Play.Run(Host.Concat(new[] { "wait 30", "click Continue", "press Pause", "click Continue", "press Pause", "click Quit", "wait 1" }).ToArray());
+        Assert.Contains("Server Started", p.Output);
+        Assert.Contains("sent message: Interview Room", p.Next("wait 30"));
+        Assert.Contains("screen Waiting", p.Next("click Continue"));
+        string pause = p.Next("press Pause");
+        Assert.Contains("screen Pause", pause);
+        Assert.Contains("Server details", pause);
+        Assert.Contains("Connected players: 1", pause);
+        Assert.Contains("screen Waiting", p.Next("click Continue"));
+        p.Next("press Pause");
+        Assert.Contains("screen FirstRun", p.Next("wait 1"));
+    }
+
+    [Fact]
+    public void AClientJoinsByAddressAndTakesTheHostsMatchSettings()
+    {
+        Play[] both = Play.Together(
+            new[] { "click FlagIreland", "click Game Settings", "click Settings", "click No", "click Back", "click Multiplayer", "click Set up a Server", "click Start Server", "wait 100" },
+            new[] { "wait 40", "click FlagIreland", "click Multiplayer", "click Connect to a Server", "click Manual Connection", "click Connect to server", "wait 30", "press Pause", "click Game Settings", "click Settings" });
+        Play client = both[1];
+        Assert.Contains("Event Screen Updated to: Connecting", client.Output);
+        Assert.Contains("I Have just connected to the server!", client.Output);
+        Assert.Contains("matchSettings updated to match server", client.Output);
+        Assert.Contains("Licence to kill\n  [Yes]", client.Frame("click Settings"));
+        Assert.Contains("Sent GameData to: 1", both[0].Output);
+    }
+
+    [Fact]
+    public void AClientFindsTheAnnouncedHostAndJoinsIt()
+    {
+        Play[] both = Play.Together(
+            Host.Concat(new[] { "wait 140" }).ToArray(),
+            new[] { "wait 20", "click FlagIreland", "click Multiplayer", "click Connect to a Server", "click Automatic Connection", "wait 40", "click Interview Room", "wait 20" });
+        Play client = both[1];
+        Assert.Contains("[Interview Room]", client.Frame("wait 40"));
+        Assert.Contains("Stopping Server Search", client.Frame("click Interview Room"));
+        string joined = client.Frame("wait 20");
+        Assert.Contains("screen CustomisePlayer", joined);
+        Assert.Contains("I Have just connected to the server!", client.Output);
+    }
+
+    [Fact]
+    public void TheSettingsMultiplayerTabsHostAndJoin()
+    {
+        Play[] both = Play.Together(
+            new[] { "click FlagIreland", "click Game Settings", "click Multiplayer", "click On", "click Off", "click Start Server", "wait 160", "click Stop Server" },
+            new[] { "wait 30", "click FlagIreland", "click Game Settings", "click Multiplayer", "click Client", "click Automatic Connection", "wait 40", "click Interview Room", "wait 20", "click Disconnect", "wait 5" });
+        Play host = both[0], client = both[1];
+        Assert.Contains("[Off]", host.Frame("click On"));
+        Assert.Contains("[Stop Server]", host.Frame("click Start Server"));
+        Assert.Contains("[Start Server]", host.Frame("click Stop Server"));
+        Assert.Contains("[Interview Room]", client.Frame("wait 40"));
+        string joined = client.Frame("wait 20");
+        Assert.Contains("Connected to: Interview Room", joined);
+        Assert.Matches(@"Ping: \d+", joined);
+        Assert.Contains("screen Settings", client.Frame("wait 5"));
+    }
+
+    [Fact]
+    public void BothPlayersStartTogetherAndLosingTheHostReturnsTheOtherToTheMenu()
+    {
+        Play[] both = Play.Together(
+            Host.Concat(new[] { "click Continue", "wait 250" }).ToArray(),
+            new[] { "wait 30", "click FlagIreland", "click Multiplayer", "click Connect to a Server", "click Manual Connection", "click Connect to server", "wait 20", "click Switch Character", "click Continue", "wait 170", "wait 100" });
+        Play host = both[0], client = both[1];
+        Assert.Contains("Player ready recieved: 1", host.Output);
+        Assert.Contains("Event Screen Updated to: Countdown", host.Output);
+        Assert.Contains("Spawning Red Team Player", host.Output);
+        string ready = client.Frame("click Continue");
+        Assert.Contains("Event Screen Updated to: Waiting", ready);
+        Assert.Contains("Event Screen Updated to: Countdown", ready);
+        string playing = client.Frame("wait 170");
+        Assert.Contains("screen GamePlay", playing);
+        Assert.Contains("world: Grace at", playing);
+        Assert.Contains("Connection to server dropped", client.Output);
+        Assert.Contains("screen FirstRun", client.Frame("wait 100"));
+    }
+}
