@@ -82,16 +82,9 @@ public static class Scene
     /// of a copy.</summary>
     static GameObject Avatar(string name, Color spoken)
     {
-        GameObject a = Make(name, 0, 0, -60);
-        a.transform.rotation = Quaternion.Euler(0, 180, 0);
-        CharacterController cc = a.AddComponent<CharacterController>();
-        cc.center = new Vector3(0, 1, 0);
-        cc.radius = 0.4f;
-        TP_Controller controller = a.AddComponent<TP_Controller>();
-        controller.IsNpcBot = true;
-        controller.SpokenColour = spoken;
-        Animator animator = a.AddComponent<Animator>();
-        a.AddComponent<TP_Motor>().animator = animator;
+        TP_Controller controller = Character(name, 0, -60, 180, spoken);
+        GameObject a = controller.gameObject;
+        a.AddComponent<TP_Motor>().animator = a.GetComponent<Animator>();
         a.AddComponent<TP_Animator>();
         a.AddComponent<NetworkView>();
         a.AddComponent<InventoryScript>().Inventory = Items(9);
@@ -109,7 +102,7 @@ public static class Scene
         FP_Camera fp = eye.AddComponent<FP_Camera>();
         fp.TargetLookAt = head.transform;
         fp.MyCamera = camera;
-        fp.CharacterController = cc;
+        fp.CharacterController = a.GetComponent<CharacterController>();
         eye.AddComponent<TP_Camera>();
         eye.AddComponent<AudioListener>().enabled = false;
         return a;
@@ -401,7 +394,9 @@ public static class Scene
         for (int i = 0; i < 3; i++) Make("SoundCube" + (i + 1), 0, 0, 0).AddComponent<AudioSource>().clip = new AudioClip(cues[i]);
     }
 
-    static void Interviewer(string name, float x, float z, float yaw, Color spoken)
+    /// <summary>A character standing at x, z: its controller's collider, its TP_Controller (an NPC
+    /// until a spawner says otherwise) and its Animator.</summary>
+    static TP_Controller Character(string name, float x, float z, float yaw, Color spoken)
     {
         GameObject person = Make(name, x, 0, z);
         person.transform.rotation = Quaternion.Euler(0, yaw, 0);
@@ -409,10 +404,17 @@ public static class Scene
         cc.center = new Vector3(0, 1, 0);
         cc.radius = 0.4f;
         TP_Controller controller = person.AddComponent<TP_Controller>();
-        controller.enabled = false;
         controller.IsNpcBot = true;
         controller.SpokenColour = spoken;
         person.AddComponent<Animator>();
+        return controller;
+    }
+
+    static void Interviewer(string name, float x, float z, float yaw, Color spoken)
+    {
+        TP_Controller controller = Character(name, x, z, yaw, spoken);
+        controller.enabled = false;
+        GameObject person = controller.gameObject;
         person.AddComponent<TP_Animator>();
         person.AddComponent<NetworkView>();
         person.AddComponent<InventoryScript>().Inventory = Items(4);
