@@ -50,9 +50,6 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) { Set(key, value); }
         public static void SetFloat(string key, float value) { Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-        public static void SetInt(string key, int value) { Set(key, value.ToString()); }
-        public static string GetString(string key) { string v; return Load().TryGetValue(key, out v) ? v : string.Empty; }
-        public static bool HasKey(string key) { return Load().ContainsKey(key); }
     }
 
     public static class Resources
@@ -92,7 +89,6 @@ namespace UnityEngine
         /// <summary>A blank placeholder carrying the name of the missing art.</summary>
         public Texture2D(string name) : this(1, 1) { this.name = name; }
         public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
-        public Color GetPixel(int x, int y) { Color c; return pixels.TryGetValue(y * width + x, out c) ? c : Color.white; }
         public void Apply() { }
     }
 
@@ -157,8 +153,6 @@ namespace UnityEngine
                 if (e.Parameter == name && e.Value == value)
                     for (int i = 0; i < e.States.Length; i++) Engine.SendLater(gameObject, e.Message, e.States[i], e.Seconds * (i + 1));
         }
-        public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) ? (float)v : 0f; }
-        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo("Idle"); }
     }
 

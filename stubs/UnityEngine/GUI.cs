@@ -188,7 +188,6 @@ namespace UnityEngine
         public static void Box(Rect position, string text) { if (!string.IsNullOrEmpty(text)) Line("box: " + text); }
         public static void Box(Rect position, string text, GUIStyle style) { Box(position, text); }
         public static void Box(Rect position, Texture image) { DoTexture(image); }
-        public static void Label(Rect position, string text) { Line(text); }
         public static void DrawTexture(Rect position, Texture image) { DoTexture(image); }
         public static void DrawTexture(Rect position, Texture image, ScaleMode mode) { DoTexture(image); }
         public static void BeginGroup(Rect position) { Open(null); }

@@ -55,7 +55,6 @@ namespace UnityEngine
         public static NetworkPeerType peerType { get; private set; }
         public static NetworkPlayer player { get; private set; }
         public static bool isServer { get { return peerType == NetworkPeerType.Server; } }
-        public static bool isClient { get { return peerType == NetworkPeerType.Client; } }
 
         public static NetworkPlayer[] connections
         {
