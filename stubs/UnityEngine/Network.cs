@@ -229,7 +229,7 @@ namespace UnityEngine
                 if (mode != RPCMode.Server) lock (peers) foreach (Peer p in peers) Write(p, line);
                 if (mode == RPCMode.AllBuffered || mode == RPCMode.OthersBuffered) lock (buffer) buffer.Add(new Buffered { sender = player.id, line = line });
             }
-            else if (server != null && !(mode == RPCMode.Server && isServer)) Write(server, line);
+            else if (server != null) Write(server, line);
         }
 
         static void ToPeer(int id, string line)
