@@ -75,8 +75,9 @@ public static class Program
                 GUI.SetSlider(n, f); Run(2); break;
             case "press": Input.Press(rest); Run(2); break;
             case "axis":
-                if (w.Length != 4 || !float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out f) || !int.TryParse(w[3], out n)) return "axis <name> <value> <frames>";
-                Input.SetAxis(w[1], f); Run(n); Input.SetAxis(w[1], 0); Run(1); break;
+                if (w.Length < 4 || !float.TryParse(w[w.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out f) || !int.TryParse(w[w.Length - 1], out n)) return "axis <name> <value> <frames>";
+                string axis = string.Join(" ", w, 1, w.Length - 3);
+                Input.SetAxis(axis, f); Run(n); Input.SetAxis(axis, 0); Run(1); break;
             case "mouse":
                 float x, y;
                 if (w.Length != 3 || !float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) || !float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) return "mouse <x> <y>";

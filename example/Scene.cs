@@ -330,7 +330,8 @@ public static class Scene
         document.AddComponent<Renderer>();
         reader.ObjectToRead = document;
         reader.Textures = new Texture2D[] { Tex(texture + "Ireland"), Tex(texture + "Britain"), Tex(texture + "Deutschland") };
-        GameObject view = Make(name + "Camera", 0.5f, 1.2f, z);
+        // The reading camera stands clear of the walking lane, so the player never hides the document.
+        GameObject view = Make(name + "Camera", 1.5f, 1.2f, z);
         view.transform.rotation = Quaternion.Euler(0, 90, 0);
         reader.ReadCamera = view.AddComponent<Camera>();
         reader.ReadCamera.enabled = false;

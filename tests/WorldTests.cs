@@ -65,6 +65,14 @@ public class WorldTests
     }
 
     [Fact]
+    public void TheMouseTurnsTheViewThatWalkingFollowsAndTiltsItWithinLimits()
+    {
+        Play p = Play.Run(Play.IntoGame[0], Play.IntoGame[1], Play.IntoGame[2], Play.IntoGame[3], "axis Mouse X 1 10", "axis Vertical 1 6", "axis Mouse Y 1 40");
+        Assert.Matches(@"world: Zeya at \(-[23]\.\d\d, 0\.00, 52\.43\) heading 230", p.Frame("axis Vertical 1 6"));
+        Assert.Matches(@"camera at \([-0-9.]+, 0\.31, ", p.Frame("axis Mouse Y"));
+    }
+
+    [Fact]
     public void TheCameraModeGivenIsTheOneSaved()
     {
         Play p = Play.RunWithConfig(c => c.Replace("<CameraMode>1</CameraMode>", "<CameraMode>0</CameraMode>"), "wait 1");
@@ -182,7 +190,9 @@ public class WorldTests
         Assert.Contains("Did you bring a notebook?", alert);
         Assert.Contains("WorkingSubTask set to: Introduce yourself", alert);
         Assert.Contains("screen Conversation", p.Next("press Action"));
-        Assert.Contains("screen GamePlay", p.Next("press Action"));
+        string back = p.Next("press Action");
+        Assert.Contains("screen GamePlay", back);
+        Assert.Matches(@"Zeya at \((?<x>[-0-9.]+), 0\.00, [0-9.]+\) .* camera at \(\k<x>, 1\.60, ", back);
         Assert.Contains("Introduce yourself", p.Next("click IconHelp"));
     }
 
