@@ -124,7 +124,7 @@ public static class Program
     }
 
     /// <summary>One line for the world: the player's position and heading, the triggers it
-    /// stands in, and the highlighted object.</summary>
+    /// stands in, the highlighted object, and the other players' avatars.</summary>
     static string World()
     {
         GameManager gm = GameManager.Instance;
@@ -133,13 +133,16 @@ public static class Program
         List<string> inside = new List<string>();
         foreach (Collider c in gm.Player.GetComponent<CharacterController>().touching) inside.Add(c.name);
         string seen = "nothing";
+        List<string> others = new List<string>();
         foreach (GameObject go in Engine.SceneObjects())
         {
             InteractiveObject io = go.GetComponent<InteractiveObject>();
             if (io != null && io.LineOfSight) seen = go.name + " (shader " + go.GetComponent<Renderer>().material.shader.name + ")";
+            if (go.networkView != null && !go.networkView.isMine) others.Add(go.name + " at " + go.transform.position);
         }
         string line = "world: " + t.name + " at " + t.position + " heading " + Mathf.Round(t.eulerAngles.y) + " | in: " + (inside.Count == 0 ? "-" : string.Join(", ", inside)) + " | sees: " + seen
-            + " | camera at " + (Camera.main == null ? "-" : Camera.main.transform.position.ToString());
+            + " | camera at " + (Camera.main == null ? "-" : Camera.main.transform.position.ToString())
+            + (others.Count == 0 ? "" : " | others: " + string.Join(", ", others));
         RaycastHit hit;
         if (gm.ShellPlayback.CurrentGameScreen == ShellPlayback.GameScreen.Reading && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
             line += " | mouse on: " + hit.collider.name + (hit.collider.GetComponent<Renderer>() == null ? "" : " (texture " + hit.collider.GetComponent<Renderer>().material.mainTexture + ")");

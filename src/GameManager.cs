@@ -1260,8 +1260,8 @@ public class GameManager : MonoBehaviour
 			else
 			{
 				// When the timer runs out it is reset for next time, the screen moves to GamePlay,
-				// and spawning happens here. Update then sees gameStarted false and calls
-				// SpawnPlayerAndStartGame, which spawns again at a random location.
+				// and spawning happens here. The spawn starts the game, so Update does not spawn
+				// again.
 				SecondsLeft = CountdownPeriod;
 				ShellPlayback.CurrentGameScreen = ShellPlayback.GameScreen.GamePlay;
 				if(ShellPlayback.CurrentGameType == ShellPlayback.GameType.SinglePlayer)
@@ -1295,6 +1295,7 @@ public class GameManager : MonoBehaviour
 				{
 					spawnManager.SpawnRedTeamPlayer();
 				}
+				GameStarted = true;
 			}
 			#endregion
 		}

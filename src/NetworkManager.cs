@@ -199,6 +199,7 @@ public class NetworkManager : MonoBehaviour
     private void OnServerInitialized()
     {
         NumPlayersReady = 0;
+        NumPlayersConnected = 0;
         ServerStarted = true;
         print("Server Started");
 

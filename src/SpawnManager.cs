@@ -98,7 +98,11 @@ public class SpawnManager : MonoBehaviour
         playerDatabase.TeamSet = true;
         playerDatabase.PlayerTeam = "Red";
 
+        player.name = GameSettings.Instance.Configuration.PlayerData.PlayerName;
+        player.GetComponent<TP_Controller>().IsNpcBot = false;
         player.GetComponentInChildren<Camera>().GetComponent<AudioListener>().enabled = true;
+
+        gameManager.Player = player;
     }
 
     public void SpawnBlueTeamPlayer()
@@ -142,7 +146,11 @@ public class SpawnManager : MonoBehaviour
         playerDatabase.TeamSet = true;
         playerDatabase.PlayerTeam = "Blue";
 
+        player.name = GameSettings.Instance.Configuration.PlayerData.PlayerName;
+        player.GetComponent<TP_Controller>().IsNpcBot = false;
         player.GetComponentInChildren<Camera>().GetComponent<AudioListener>().enabled = true;
+
+        gameManager.Player = player;
     }
 
     public void SpawnRandomLocation()

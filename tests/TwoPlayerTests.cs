@@ -68,22 +68,32 @@ public class TwoPlayerTests
     }
 
     [Fact]
-    public void BothPlayersStartTogetherAndLosingTheHostReturnsTheOtherToTheMenu()
+    public void BothPlayersStartTogetherSeeEachOtherMoveAndLosingTheHostReturnsTheOtherToTheMenu()
     {
         Play[] both = Play.Together(
-            Host.Concat(new[] { "click Continue", "wait 250" }).ToArray(),
-            new[] { "wait 30", "click FlagIreland", "click Multiplayer", "click Connect to a Server", "click Manual Connection", "click Connect to server", "wait 20", "click Switch Character", "click Continue", "wait 170", "wait 100" });
+            Host.Concat(new[] { "click Continue", "wait 200", "wait 100" }).ToArray(),
+            new[] { "wait 30", "click FlagIreland", "click Multiplayer", "click Connect to a Server", "click Manual Connection", "click Connect to server", "wait 20", "click Switch Character", "click Continue", "wait 200", "axis Vertical 1 6", "wait 100" });
         Play host = both[0], client = both[1];
         Assert.Contains("Player ready recieved: 1", host.Output);
         Assert.Contains("Event Screen Updated to: Countdown", host.Output);
-        Assert.Contains("Spawning Red Team Player", host.Output);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(host.Output, "Spawning Red Team Player"));
+        Assert.DoesNotContain("Spawning Random Location", host.Output + client.Output);
+        Assert.Matches(@"world: Zeya at \(-0\.[39]0, 0\.00, 55\.00\) .* others: Grace at \(-0\.[39]0, 0\.00, 55\.00\)", host.Frame("wait 200"));
         string ready = client.Frame("click Continue");
         Assert.Contains("Event Screen Updated to: Waiting", ready);
         Assert.Contains("Event Screen Updated to: Countdown", ready);
-        string playing = client.Frame("wait 170");
+        string playing = client.Frame("wait 200");
         Assert.Contains("screen GamePlay", playing);
-        Assert.Contains("world: Grace at", playing);
+        Assert.Matches(@"world: Grace at \(-0\.[39]0, 0\.00, 55\.00\) .* others: Zeya at", playing);
+        Assert.Matches(@"others: Grace at \(-0\.[39]0, 0\.00, 5[0-2]\.\d\d\)", host.Frame("wait 100"));
         Assert.Contains("Connection to server dropped", client.Output);
         Assert.Contains("screen FirstRun", client.Frame("wait 100"));
+    }
+
+    [Fact]
+    public void RestartingTheServerCountsTheHostOnce()
+    {
+        Play p = Play.Run("click FlagIreland", "click Game Settings", "click Multiplayer", "click Start Server", "click Stop Server", "click Start Server", "click Back", "click Multiplayer", "click Continue");
+        Assert.Contains("Waiting for other players: 1/1", p.Frame("click Continue"));
     }
 }

@@ -1,6 +1,8 @@
 // Stand-in for Unity's legacy networking (Network, NetworkView, RPC) over TCP. The server listens
 // on the port, clients dial the address; RPCs name a NetworkView by its GameObject's name and run
 // the [RPC] methods of that name there and on the peers; buffered calls reach later joiners.
+// Network.Instantiate makes the object on every peer too; its owner sends its position, heading and
+// name each frame, which the others' copies take.
 // Everything received runs on the main thread, at the start of a frame.
 using System;
 using System.Collections.Concurrent;
@@ -33,7 +35,9 @@ namespace UnityEngine
 
     public class NetworkView : Behaviour
     {
-        public bool isMine { get { return true; } }
+        /// <summary>Set on the copies that Network.Instantiate makes for another peer's object.</summary>
+        internal bool remote;
+        public bool isMine { get { return !remote; } }
         public void RPC(string name, RPCMode mode, params object[] args) { Network.Send(gameObject.name, name, mode, null, args); }
         public void RPC(string name, NetworkPlayer target, params object[] args) { Network.Send(gameObject.name, name, RPCMode.Server, target, args); }
     }
@@ -46,6 +50,9 @@ namespace UnityEngine
         static readonly ConcurrentQueue<Action> inbox = new ConcurrentQueue<Action>();
         static readonly List<Peer> peers = new List<Peer>();
         static readonly List<Buffered> buffer = new List<Buffered>();
+        // Network.Instantiate's objects by id ("<owner>.<n>"): this peer's own, and its copies of the others'.
+        static readonly Dictionary<string, GameObject> mine = new Dictionary<string, GameObject>(), copies = new Dictionary<string, GameObject>();
+        static int instantiated;
         static TcpListener listener;
         static Peer server;
         static int nextId, maxConnections;
@@ -71,6 +78,9 @@ namespace UnityEngine
         {
             Action a;
             while (inbox.TryDequeue(out a)) a();
+            foreach (KeyValuePair<string, GameObject> m in new List<KeyValuePair<string, GameObject>>(mine))
+                if (m.Value == null) mine.Remove(m.Key);
+                else Deliver(State("SYNC", RPCMode.Others, "-", m.Key, m.Value), RPCMode.Others, null);
         }
 
         static void Post(Action a) { inbox.Enqueue(a); }
@@ -166,11 +176,45 @@ namespace UnityEngine
         }
 
         public static void RemoveRPCs(NetworkPlayer sender) { lock (buffer) buffer.RemoveAll(b => b.sender == sender.id); }
-        public static void DestroyPlayerObjects(NetworkPlayer owner) { }
+        public static void DestroyPlayerObjects(NetworkPlayer owner)
+        {
+            foreach (KeyValuePair<string, GameObject> c in copies) if (c.Key.StartsWith(owner.id + ".")) Object.Destroy(c.Value);
+        }
 
         public static Object Instantiate(Object prefab, Vector3 position, Quaternion rotation, int group)
         {
-            return Object.Instantiate(prefab, position, rotation);
+            GameObject go = (GameObject)Object.Instantiate(prefab, position, rotation);
+            string id = player.id + "." + instantiated++;
+            mine[id] = go;
+            Deliver(State("INST", RPCMode.OthersBuffered, Enc(prefab.name), id, go), RPCMode.OthersBuffered, null);
+            return go;
+        }
+
+        // Line: INST|SYNC <sender> <mode> - <prefab or -> <id> <name> <x> <y> <z> <heading>
+        static string State(string kind, RPCMode mode, string prefab, string id, GameObject go)
+        {
+            Vector3 p = go.transform.position;
+            return string.Join(" ", kind, player.id, mode, "-", prefab, id, Enc(go.name), F(p.x), F(p.y), F(p.z), F(go.transform.eulerAngles.y));
+        }
+
+        static string F(float f) { return f.ToString("R", CultureInfo.InvariantCulture); }
+        static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+        /// <summary>Makes the copy of another peer's object on INST, then keeps it at the owner's state.</summary>
+        static void Place(string[] f)
+        {
+            GameObject go;
+            if (!copies.TryGetValue(f[5], out go) || go == null)
+            {
+                GameObject prefab = f[0] == "INST" ? GameObject.Find(Dec(f[4])) : null;
+                if (prefab == null) return;
+                go = (GameObject)Object.Instantiate(prefab);
+                go.networkView.remote = true;
+                copies[f[5]] = go;
+            }
+            go.name = Dec(f[6]);
+            go.transform.position = new Vector3(F(f[7]), F(f[8]), F(f[9]));
+            go.transform.rotation = Quaternion.Euler(0, F(f[10]), 0);
         }
 
         static StreamWriter Writer(TcpClient socket) { return new StreamWriter(socket.GetStream(), new UTF8Encoding(false)) { AutoFlush = true, NewLine = "\n" }; }
@@ -214,7 +258,11 @@ namespace UnityEngine
         {
             List<string> parts = new List<string> { "RPC", player.id.ToString(), mode.ToString(), target.HasValue ? target.Value.id.ToString() : "-", Enc(view), Enc(method) };
             foreach (object a in args ?? new object[0]) parts.Add(EncArg(a));
-            string line = string.Join(" ", parts);
+            Deliver(string.Join(" ", parts), mode, target);
+        }
+
+        static void Deliver(string line, RPCMode mode, NetworkPlayer? target)
+        {
             if (target.HasValue)
             {
                 if (target.Value.id == player.id) Run(line);
@@ -240,7 +288,6 @@ namespace UnityEngine
         static void Receive(Peer from, string line)
         {
             string[] f = line.Split(' ');
-            if (f[0] != "RPC") return;
             if (!isServer) { Run(line); return; }
             RPCMode mode = (RPCMode)Enum.Parse(typeof(RPCMode), f[2]);
             if (f[3] != "-")
@@ -258,6 +305,7 @@ namespace UnityEngine
         static void Run(string line)
         {
             string[] f = line.Split(' ');
+            if (f[0] != "RPC") { Place(f); return; }
             string view = Dec(f[4]), method = Dec(f[5]);
             object[] args = new object[f.Length - 6];
             for (int i = 6; i < f.Length; i++) args[i - 6] = DecArg(f[i]);
