@@ -12,6 +12,7 @@ public static class Program
 {
     static readonly StringBuilder log = new StringBuilder();
     static bool realTime = true;
+    static bool loaded;
 
     public static int Main(string[] args)
     {
@@ -23,8 +24,9 @@ public static class Program
         }
         Engine.Output = line => { lock (log) log.AppendLine(line); };
         Scene.RegisterPrefabs();
-        Engine.SceneBuilder = Scene.Build;
+        Engine.SceneBuilder = () => { Scene.Build(); loaded = true; };
         Engine.LoadScene();
+        loaded = false;
         Run(1);
         Print("start");
         string command;
@@ -105,6 +107,8 @@ public static class Program
             TimeSpan left = TimeSpan.FromSeconds(Time.FixedStep) - (DateTime.UtcNow - start);
             if (realTime && left > TimeSpan.Zero) Thread.Sleep(left);
         }
+        // A scene loaded at the end of the last frame has not started yet; one more frame shows it.
+        if (loaded) { loaded = false; Run(1); }
     }
 
     static void Print(string command)

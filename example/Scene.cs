@@ -189,13 +189,15 @@ public static class Scene
         keys.DrawBottomBar = true;
         keys.BottomBar = Bar(Say("Back", "Zurück"), GameScreen.QuickLinks, Say("Continue", "Weiter"), GameScreen.GamePlay);
 
+        // Both bars lead only between Feedback and Advice: Action on the Feedback screen ends the game.
+        BottomBar results = Bar(Say("Feedback", "Rückmeldung"), GameScreen.Feedback, Say("Advice", "Ratschläge"), GameScreen.FeedbackVelnefen);
         Screen_Feedback feedback = Screen<Screen_Feedback>("Feedback", GameScreen.Feedback, Say("Feedback", "Rückmeldung"));
         feedback.DrawBottomBar = true;
-        feedback.BottomBar = Bar(Say("Menu", "Menü"), GameScreen.Introduction, Say("Advice", "Ratschläge"), GameScreen.FeedbackVelnefen);
+        feedback.BottomBar = results;
 
         Screen_FeedbackVelnefen advice = Screen<Screen_FeedbackVelnefen>("FeedbackVelnefen", GameScreen.FeedbackVelnefen, Say("Advice", "Ratschläge"));
         advice.DrawBottomBar = true;
-        advice.BottomBar = Bar(Say("Back", "Zurück"), GameScreen.Feedback, Say("Menu", "Menü"), GameScreen.Introduction);
+        advice.BottomBar = results;
     }
 
     static void Map(MapManager map)

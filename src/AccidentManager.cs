@@ -61,7 +61,9 @@ public class AccidentManager : MonoBehaviour
         GUILayout.FlexibleSpace();
         if (GUILayout.Button(InterfaceStrings.Instance.GUILanguages[GameSettings.Instance.CurrentLanguage].ButtonStrings.ContinueButton, GUILayout.Width(200), GUILayout.Height(30)))
         {
-            // Reloading the current scene restarts the level.
+            // Like the Pause menu's Quit, it stops the server, then reloading the current scene
+            // restarts the level.
+            NetworkManager.Instance.StartOrStopServer();
             Application.LoadLevel(Application.loadedLevelName);
             
         }

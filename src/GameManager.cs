@@ -279,8 +279,10 @@ public class GameManager : MonoBehaviour
         switch (ShellPlayback.CurrentGameScreen)
         {
             case ShellPlayback.GameScreen.Conversation:
-                // The Pause button is ignored during a conversation. The activity toggle above has
-                // already run by this point.
+            case ShellPlayback.GameScreen.Reading:
+            case ShellPlayback.GameScreen.Accident:
+                // The Pause button is ignored during a conversation, while reading and on the
+                // accident screen. The activity toggle above has already run by this point.
                 return;
 
             case ShellPlayback.GameScreen.QuickLinks:
@@ -1166,13 +1168,13 @@ public class GameManager : MonoBehaviour
 				{
 					networkManager.StopServerSearch();
 				}
-				if (ShellPlayback.CurrentGameType == ShellPlayback.GameType.MultiPlayer && Network.peerType != NetworkPeerType.Disconnected)
+				if (Network.peerType != NetworkPeerType.Disconnected)
 				{
 					networkManager.StartOrStopServer();
 				}
 				
-				// Back leads to FirstRun, not Introduction. A multiplayer session is torn down
-				// first if this peer is connected.
+				// Back leads to FirstRun, not Introduction. The session, or the server that Single
+				// Player starts, is torn down first if this peer is connected.
 				ShellPlayback.CurrentGameScreen = ShellPlayback.GameScreen.FirstRun;
 			}
 			GUILayout.Space(10);

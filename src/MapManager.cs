@@ -59,7 +59,7 @@ public class MapManager : MonoBehaviour {
 		
 		// Both branches read the same button press, so the else keeps one press from opening and
 		// closing the map in the same frame.
-		if(Input.GetButtonDown("Show Map") && GameManager.Instance.ShellPlayback.CurrentGameScreen != ShellPlayback.GameScreen.MapScreen)
+		if(Input.GetButtonDown("Show Map") && GameManager.Instance.ShellPlayback.CurrentGameScreen == ShellPlayback.GameScreen.GamePlay)
 		{
 			GameManager.Instance.ShellPlayback.CurrentGameScreen = ShellPlayback.GameScreen.MapScreen;
 		}
@@ -76,10 +76,7 @@ public class MapManager : MonoBehaviour {
 		
 		// CurrentScreen is only set by the screen update event, so keys are ignored until that
 		// event reports the map screen.
-		if(CurrentScreen != ThisScreen)
-			return;
-
-		if( Input.GetButtonDown("Left") )
+		if( CurrentScreen == ThisScreen && Input.GetButtonDown("Left") )
 		{
 			var thisItem = GetMapItemId(SelectedItem);
 
@@ -97,7 +94,7 @@ public class MapManager : MonoBehaviour {
 			// OnGUI.
 			currentPosition = thisItem; 
 		}
-		if( Input.GetButtonDown("Right") )
+		if( CurrentScreen == ThisScreen && Input.GetButtonDown("Right") )
 		{
 			var thisItem = GetMapItemId(SelectedItem);
 

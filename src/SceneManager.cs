@@ -92,9 +92,11 @@ public class SceneManager : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
+        // ActionReleased still holds the previous frame's state here, because UpdateFeedbackScreen
+        // reads it before it changes again.
+        UpdateFeedbackScreen();
+
         #region Check Loop for Action Button (Not Released at first then released up, allow )
-        // ActionReleased holds the previous frame's state because UpdateFeedbackScreen reads it
-        // before it changes again.
         if (!Input.GetButton("Action"))
         {
             ActionReleased = true;
@@ -110,8 +112,6 @@ public class SceneManager : MonoBehaviour
             setLanguage = gameSettings.CurrentLanguage;
             LoadAndPopulateEnviroItemData();
         }
-
-        UpdateFeedbackScreen();
 
         #region Show Quick Links Button Input
         if (Input.GetButtonDown("Show Quick Links"))
@@ -213,8 +213,9 @@ public class SceneManager : MonoBehaviour
 
     void UpdateFeedbackScreen()
     {
-        // Ends the game only when the previous frame had Action up and this one has it down, so
-        // holding Action fires it once.
+        // Ends the game only on the Feedback screen, when the previous frame had Action up and this
+        // one has it down, so holding Action fires it once.
+        if (GameManager.Instance.ShellPlayback.CurrentGameScreen != ShellPlayback.GameScreen.Feedback) return;
         if (!ActionReleased) return;
 
         if (Input.GetButton("Action"))

@@ -110,6 +110,9 @@ using NorsaNex.LoadSaveAndSerialise;
 		if (setLanguage != GameSettings.Instance.CurrentLanguage) {
 			setLanguage = GameSettings.Instance.CurrentLanguage;
 			LoadAndPopulateMissionData();
+			// The working task and subtask move to the same-named ones of the reloaded mission.
+			WorkingTask = WorkingMission.Tasks[GetTaskID(WorkingTask.Name)];
+			WorkingSubTask = WorkingTask.SubTasks[getSubTaskID(WorkingTask.Name, WorkingSubTask.Name)];
 		}
 	
 		if (WorkingTask != null)

@@ -39,9 +39,11 @@ public class ConversationTests
     [Fact]
     public void FeedbackCountsTasksAndQuizAndTheAdviceSummaryCountsTheLastAnswer()
     {
-        Play p = Play.Run(Interview(Presses(17).Concat(new[] { "press Right", "press Action", "press Action", "click Advice" }).ToArray()));
+        Play p = Play.Run(Interview(new[] { "press Show Map" }.Concat(Presses(17)).Concat(new[] { "press Right", "press Action", "press Action", "wait 5", "click Advice", "click Feedback",
+            "press Action", "click FlagIreland", "click Single Player" }).ToArray()));
+        Assert.Contains("screen Conversation", p.Frame("press Show Map"));
         Assert.Contains("Audio: SoundCube3 plays Average", p.Output);
-        string feedback = p.Frame("press Action");
+        string feedback = p.Frame("wait 5");
         Assert.Contains("screen Feedback", feedback);
         Assert.Contains("Well you completed 3 out of a possible 3", feedback);
         Assert.Contains("Well done you scored 26 in the Interview", feedback);
@@ -50,13 +52,16 @@ public class ConversationTests
         Assert.Contains("screen FeedbackVelnefen", advice);
         Assert.Contains("You scored 27 out of 28.", advice);
         Assert.Contains("You did really well in the interview!", advice);
+        Assert.Contains("screen Feedback", p.Frame("click Feedback"));
+        Assert.Contains("screen FirstRun", p.Frame("press Action"));
+        Assert.Contains("screen CustomisePlayer", p.Frame("click Single Player"));
     }
 
     [Fact]
     public void WithoutTheInterviewTaskTheConversationStartsAtItsFirstElementAndEnds()
     {
         Dictionary<string, string[]> early = new Dictionary<string, string[]>(WorldTests.Everything);
-        early["MapPickup"] = new[] { "press Action" };
+        early.Remove("MapPickup");
         Play p = Play.Run(WorldTests.Walk("InterviewTrigger", early).Concat(new[] { "press Action", "press Action" }).ToArray());
         p.At("InterviewTrigger");
         string first = p.Next("press Action");
@@ -68,7 +73,8 @@ public class ConversationTests
     [Fact]
     public void AnAccidentStopsTimeOnItsScreenAndContinueReloadsTheLevel()
     {
-        Play p = Play.Run(Play.IntoGame[0], Play.IntoGame[1], Play.IntoGame[2], Play.IntoGame[3], "accident You tripped over a cable.", "wait 10", "click Continue", "wait 1");
+        Play p = Play.Run(Play.IntoGame[0], Play.IntoGame[1], Play.IntoGame[2], Play.IntoGame[3], "accident You tripped over a cable.", "press Pause", "press Show Map", "wait 10",
+            "click Continue", "wait 1", "click FlagIreland", "click Single Player");
         string accident = p.Frame("accident");
         Assert.Contains("screen Accident", accident);
         Assert.Contains("== Job interview ==", accident);
@@ -76,6 +82,7 @@ public class ConversationTests
         string time = System.Text.RegularExpressions.Regex.Match(accident, @"time [0-9.]+").Value;
         Assert.Contains(time + " | screen Accident", p.Frame("wait 10"));
         Assert.Contains("screen FirstRun", p.Frame("wait 1"));
+        Assert.Contains("screen CustomisePlayer", p.Frame("click Single Player"));
     }
 
     [Fact]

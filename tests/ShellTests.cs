@@ -19,11 +19,12 @@ public class ShellTests
     [Fact]
     public void ChoosingGermanSwitchesTheTextsAndTheMissionData()
     {
-        Play p = Play.Run("hover FlagDeutschland", "click FlagDeutschland", "click Einzelspieler", "click Weiter");
+        Play p = Play.Run("hover FlagDeutschland", "click FlagDeutschland", "click Einzelspieler", "click Weiter", "click Los", "press Pause", "click IconHelp");
         Assert.Contains("== Willkommen ==", p.Frame("hover FlagDeutschland"));
         Assert.Contains("[Einzelspieler]", p.Frame("click FlagDeutschland"));
         Assert.Contains("Wählen Sie Ihren Charakter", p.Frame("click Einzelspieler"));
         Assert.Contains("Sie haben heute ein Vorstellungsgespräch", p.Frame("click Weiter"));
+        Assert.Contains("Lesen Sie die vier Poster an der Wand im Wartebereich.", p.Frame("click IconHelp"));
     }
 
     [Fact]
@@ -65,11 +66,12 @@ public class ShellTests
     [Fact]
     public void CustomisePlayerSwitchesCharacterAndHandsTheAvatarToTheSpawner()
     {
-        Play p = Play.Run("click FlagIreland", "click Single Player", "click Switch Character", "click Back", "press Pause",
-            "click Continue", "click Start");
+        Play p = Play.Run("click FlagIreland", "click Single Player", "click Back", "click FlagIreland", "click Single Player",
+            "click Switch Character", "click Continue", "click Start");
         Assert.Contains("Grace", p.Frame("click Switch Character"));
         Assert.Contains("texture GraceCap", p.Frame("click Switch Character"));
         Assert.Contains("screen FirstRun", p.Frame("click Back"));
+        Assert.Contains("screen CustomisePlayer", p.Frame("click Single Player"));
         Assert.Contains("screen Information", p.Frame("click Continue"));
         Assert.Contains("world: Grace at", p.Frame("click Start"));
     }

@@ -15,11 +15,12 @@ public class WorldTests
         { "CoatRack", 5 }, { "KeyPickup", 4 }, { "WaitingRoomDoor", 5 }, { "BadgeReader", 4 }, { "OfficeDoors", 5 },
         { "Letterbox", 4 }, { "CVReader", 5 }, { "MapPickup", 4 }, { "InterviewDoor", 5 }, { "InterviewRoomZone", 6 }, { "InterviewTrigger", 6 } };
 
-    /// <summary>Walks from one waypoint to the next, doing what is asked at each on the way.</summary>
-    public static string[] Walk(string to, Dictionary<string, string[]> at = null)
+    /// <summary>Walks from one waypoint to the next, doing what is asked at each on the way; into
+    /// the game first, unless it walks on from a standstill at the waypoint before <paramref name="from"/>.</summary>
+    public static string[] Walk(string to, Dictionary<string, string[]> at = null, string from = null)
     {
-        List<string> commands = new List<string>(Play.IntoGame);
-        foreach (KeyValuePair<string, int> step in Steps)
+        List<string> commands = new List<string>(from == null ? Play.IntoGame : new string[0]);
+        foreach (KeyValuePair<string, int> step in Steps.SkipWhile(s => from != null && s.Key != from))
         {
             commands.Add("wait 1");
             commands.Add("axis Vertical 1 " + step.Value);
@@ -37,7 +38,7 @@ public class WorldTests
         { "RightsPoster", new[] { "press Action", "press Action" } }, { "JobsPoster", new[] { "press Action", "press Action" } },
         { "Letterbox", new[] { "press Action" } }, { "CoatRack", new[] { "press Action" } }, { "KeyPickup", new[] { "press Action" } },
         { "WaitingRoomDoor", Open }, { "BadgeReader", new[] { "press Action" } }, { "OfficeDoors", Open },
-        { "CVReader", new[] { "press Action", "press Action" } }, { "MapPickup", new[] { "press Action", "press Show Map", "press Pause" } }, { "InterviewDoor", Open },
+        { "CVReader", new[] { "press Action", "press Action" } }, { "MapPickup", new[] { "press Action" } }, { "InterviewDoor", Open },
         { "InterviewRoomZone", new[] { "press Action", "press Action" } } };
 
     static Dictionary<string, string[]> Except(params string[] skipped)
@@ -92,9 +93,10 @@ public class WorldTests
     public void ReadingAPosterMovesTheViewHighlightsItOpensItsPageAndCompletesItsSubtask()
     {
         Play p = Play.Run(Walk("TransportPoster", new Dictionary<string, string[]> {
-            { "TransportPoster", new[] { "press Action", "mouse 640 360", "mousedown", "mouseup", "press Show Mission" } } }));
+            { "TransportPoster", new[] { "press Action", "press Pause", "mouse 640 360", "mousedown", "mouseup", "press Show Mission" } } }));
         Assert.Contains("Read", p.Frame("axis Vertical 1 8"));
         Assert.Contains("screen Reading", p.Frame("press Action"));
+        Assert.Contains("screen Reading", p.Frame("press Pause"));
         Assert.Contains("mouse on: TransportPosterFace (texture TravelHLIreland)", p.Frame("mouse 640 360"));
         string click = p.Frame("mousedown");
         Assert.Contains("OpenURL: file://" + p.Data + "/StreamingAssets/Resources/Web/TransportIreland.htm", click);
@@ -143,7 +145,7 @@ public class WorldTests
     [Fact]
     public void TheCabinetNeedsTheKeyThenOpensItsCacheAndItsStore()
     {
-        Play p = Play.Run(Walk("KeyPickup", Everything).Concat(new[] { "axis Vertical -1 60", "press Action", "wait 25", "press Pause", "press Action", "wait 1" }).ToArray());
+        Play p = Play.Run(Walk("KeyPickup", Everything).Concat(ToTheCabinetsStore).ToArray());
         Assert.Contains("\nLocked\n", p.At("Cabinet"));
         Assert.Contains("\nUn-Lock\n", p.Next("axis Vertical -1 60"));
         string cache = p.Next("wait 25");
@@ -154,6 +156,20 @@ public class WorldTests
         Assert.Contains("screen Inventory", store);
         Assert.Contains("[< Pen]", store);
         Assert.Contains("[< Umbrella]", store);
+    }
+
+    /// <summary>From the key back to the cabinet: unlock and open it, close its cache, then view its store.</summary>
+    static readonly string[] ToTheCabinetsStore = { "axis Vertical -1 60", "press Action", "wait 25", "press Pause", "press Action", "wait 1" };
+
+    [Fact]
+    public void InGermanTheNotebookFromTheCabinetIsTheOneTheInterviewRoomAsksFor()
+    {
+        string[] german = { "click FlagDeutschland", "click Einzelspieler", "click Weiter", "click Los" };
+        Play p = Play.Run(german.Concat(Walk("KeyPickup", Everything).Skip(4)).Concat(ToTheCabinetsStore)
+            .Concat(new[] { "click < Notebook", "press Show Inventory" }).Concat(Walk("InterviewRoomZone", Except("CoatRack", "KeyPickup"), "CoatRack")).ToArray());
+        string zone = p.At("InterviewRoomZone");
+        Assert.Contains("Entered zone: Interview room", zone);
+        Assert.Contains("screen GamePlay", zone);
     }
 
     [Fact]
@@ -171,7 +187,8 @@ public class WorldTests
     public void TheMapShowsItsMarkersOnceHeldAndSwapsToTheZonesMap()
     {
         Play p = Play.Run(Walk("InterviewRoomZone", Everything).Concat(new[] { "press Show Map", "press Right", "click Menu" }).ToArray());
-        Assert.Contains("SubTask: Pick up the map complete", p.Next("press Show Map"));
+        p.At("MapPickup");
+        Assert.Contains("SubTask: Pick up the map complete", p.Next("press Action"));
         Assert.Contains("Entered zone: Interview room", p.At("InterviewRoomZone"));
         string map = p.Next("press Show Map");
         Assert.Contains("texture MapInterviewRoom", map);
@@ -201,8 +218,10 @@ public class WorldTests
     {
         Play p = Play.Run(Walk("MapPickup", Everything).Concat(new[] { "press Show Mission" }).ToArray());
         Assert.Contains("WorkingTask set to: View the objects on the table in the interview room", p.Output);
-        Assert.Contains("WorkingTask set to: Go and speak to the interviewers", p.Next("press Show Map"));
-        Assert.Contains("\nGo and speak to the interviewers\n", p.Next("press Pause"));
+        p.At("MapPickup");
+        string taken = p.Next("press Action");
+        Assert.Contains("WorkingTask set to: Go and speak to the interviewers", taken);
+        Assert.Contains("\nGo and speak to the interviewers\n", taken);
         string mission = p.Next("press Show Mission");
         Assert.Contains("texture TickDone\n  View the posters\n  texture TickDone\n  View the objects on the table in the interview room\n  texture TickOpen\n  Go and speak to the interviewers", mission);
     }
