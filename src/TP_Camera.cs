@@ -12,8 +12,6 @@ public class TP_Camera : MonoBehaviour {
     private float leftRightRotation = 0;
 	private float upDownRotation = 0;
 
-	public Camera MyCamera;
-
 	public float Distance = 2f;
 	public float X_MouseSensitivity = 5f;
 	public float Y_MouseSensitivity = 5f;
@@ -28,10 +26,6 @@ public class TP_Camera : MonoBehaviour {
             enabled = false;
             return;
         }
-		if (MyCamera == null)
-		{
-			MyCamera = GetComponent<Camera>();
-		}
         targetLookAt = GetComponent<FP_Camera>().TargetLookAt;
         // The view starts at the character's spawn heading.
         leftRightRotation = tp_controller.transform.eulerAngles.y;
@@ -51,7 +45,7 @@ public class TP_Camera : MonoBehaviour {
 		upDownRotation = Mathf.Clamp(upDownRotation + Input.GetAxis("Mouse Y") * Y_MouseSensitivity, Y_MinLimit, Y_MaxLimit);
 
 		Quaternion view = Quaternion.Euler(-upDownRotation, leftRightRotation, 0);
-		MyCamera.transform.rotation = view;
-		MyCamera.transform.position = targetLookAt.position - view * Vector3.forward * Distance;
+		transform.rotation = view;
+		transform.position = targetLookAt.position - view * Vector3.forward * Distance;
 	}
 }
