@@ -107,6 +107,7 @@ public class GameManager : MonoBehaviour
         ShellPlayback.CurrentGameScreen = ShellPlayback.GameScreen.Introduction;
         ShellPlayback.CurrentSubScreen = ShellPlayback.SettingSubScreen.About;
         ShellPlayback.CurrentClientConnection = ShellPlayback.ClientConnection.Manual;
+        BespokeUpdate.handshake = BespokeUpdate.sit = false;
     }
 
     void Start()
@@ -173,6 +174,11 @@ public class GameManager : MonoBehaviour
         GraceCap = Resources.Load ("GraceCap", typeof(Texture2D)) as Texture2D;
         ZeyaCap = Resources.Load ("ZeyaCap", typeof(Texture2D)) as Texture2D;
 
+    }
+
+    void OnDestroy()
+    {
+        SceneManager.GameEndedEvent -= GameManager_GameEndedEvent;
     }
 
     /// <summary>

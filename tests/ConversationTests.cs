@@ -39,8 +39,9 @@ public class ConversationTests
     [Fact]
     public void FeedbackCountsTasksAndQuizAndTheAdviceSummaryCountsTheLastAnswer()
     {
-        Play p = Play.Run(Interview(new[] { "press Show Map" }.Concat(Presses(17)).Concat(new[] { "press Right", "press Action", "press Action", "wait 5", "click Advice", "click Feedback",
-            "press Action", "click FlagIreland", "click Single Player" }).ToArray()));
+        Play p = Play.Run(Play.IntoGame.Concat(new[] { "accident You tripped over a cable.", "click Continue", "wait 1" }).Concat(Interview(new[] { "press Show Map" }.Concat(Presses(17))
+            .Concat(new[] { "press Right", "press Action", "press Action", "wait 5", "click Advice", "click Feedback", "press Action", "click FlagIreland", "click Single Player", "click Continue", "click Start", "wait 10" })
+            .ToArray())).ToArray());
         Assert.Contains("screen Conversation", p.Frame("press Show Map"));
         Assert.Contains("Audio: SoundCube3 plays Average", p.Output);
         string feedback = p.Frame("wait 5");
@@ -55,6 +56,8 @@ public class ConversationTests
         Assert.Contains("screen Feedback", p.Frame("click Feedback"));
         Assert.Contains("screen FirstRun", p.Frame("press Action"));
         Assert.Contains("screen CustomisePlayer", p.Frame("click Single Player"));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Output, "Ending Game"));
+        Assert.Matches(@"View the posters\nworld: Zeya at \(-?0\.\d0, 0\.00, 55\.00\) heading 180 \| in: SpawnPoint\d", p.Frame("wait 10"));
     }
 
     [Fact]
