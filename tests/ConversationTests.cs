@@ -57,7 +57,7 @@ public class ConversationTests
         Assert.Contains("screen FirstRun", p.Frame("press Action"));
         Assert.Contains("screen CustomisePlayer", p.Frame("click Single Player"));
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Output, "Ending Game"));
-        Assert.Matches(@"View the posters\nworld: Zeya at \(-?0\.\d0, 0\.00, 55\.00\) heading 180 \| in: SpawnPoint\d", p.Frame("wait 10"));
+        Assert.Matches(@"View the posters\n" + WorldTests.AtASpawnPoint, p.Frame("wait 10"));
     }
 
     [Fact]

@@ -46,12 +46,15 @@ public class WorldTests
         return Everything.Where(p => !skipped.Contains(p.Key)).ToDictionary(p => p.Key, p => p.Value);
     }
 
+    /// <summary>The world line of Zeya standing at one of the spawn points, facing the posters.</summary>
+    public const string AtASpawnPoint = @"world: Zeya at \(-?0\.\d0, 0\.00, 55\.00\) heading 180 \| in: SpawnPoint\d";
+
     [Fact]
     public void EnteringGamePlaySpawnsTheChosenAvatarOnceAtASpawnPoint()
     {
         Play p = Play.Run(Play.IntoGame[0], Play.IntoGame[1], Play.IntoGame[2], Play.IntoGame[3], "wait 5");
         string game = p.Frame("wait 5");
-        Assert.Matches(@"world: Zeya at \(-?0\.\d0, 0\.00, 55\.00\) heading 180 \| in: SpawnPoint\d", game);
+        Assert.Matches(AtASpawnPoint, game);
         Assert.Contains("View the posters", game);
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Output, "Spawning Random Location"));
     }
