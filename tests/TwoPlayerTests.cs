@@ -81,8 +81,10 @@ public class TwoPlayerTests
         Assert.Matches(@"world: Zeya at \(-0\.[39]0, 0\.00, 55\.00\) .* others: Grace at \(-0\.[39]0, 0\.00, 55\.00\)", host.Frame("wait 200"));
         string ready = client.Frame("click Continue");
         Assert.Contains("Event Screen Updated to: Waiting", ready);
-        Assert.Contains("Event Screen Updated to: Countdown", ready);
         string playing = client.Frame("wait 200");
+        // The host's countdown reaches the client a few frames after its ready message, within
+        // the click's frames or the wait's, as the two games' frames fall.
+        Assert.Contains("Event Screen Updated to: Countdown", ready + playing);
         Assert.Contains("screen GamePlay", playing);
         Assert.Matches(@"world: Grace at \(-0\.[39]0, 0\.00, 55\.00\) .* others: Zeya at", playing);
         Assert.Matches(@"others: Grace at \(-0\.[39]0, 0\.00, 5[0-2]\.\d\d\)", host.Frame("wait 100"));
