@@ -194,6 +194,12 @@ public class ConvoManager : MonoBehaviour {
         AnsweredQuestionEvent += new AnsweredQuestionHandler(ConvoManager_AnsweredQuestionEvent);
     }
 
+    void OnDestroy() {
+        ConvoStartedEvent -= new ConvoStartedHandler(ConvoManager_ConvoStartedEvent);
+        ConvoEndedEvent -= new ConvoEndedHandler(ConvoManager_ConvoEndedEvent);
+        AnsweredQuestionEvent -= new AnsweredQuestionHandler(ConvoManager_AnsweredQuestionEvent);
+    }
+
     void Update() {
 
         if (gameManager == null)

@@ -98,14 +98,15 @@ public class DoorTrigger : MonoBehaviour
             float b = DoorTransform.position.y;
             float c = DoorTransform.position.z;
 
-            float x = DoorTransform.eulerAngles.x;
-            float y = DoorTransform.eulerAngles.y;
-            float z = DoorTransform.eulerAngles.z;
+            float x = StartRotation.x + Mathf.DeltaAngle(StartRotation.x, DoorTransform.eulerAngles.x);
+            float y = StartRotation.y + Mathf.DeltaAngle(StartRotation.y, DoorTransform.eulerAngles.y);
+            float z = StartRotation.z + Mathf.DeltaAngle(StartRotation.z, DoorTransform.eulerAngles.z);
+            Vector3 position = DoorTransform.position, angles = DoorTransform.eulerAngles;
             if (DoorType == DoorTypes.Slide)
             {
                 // Each axis moves toward EndPosition, in the direction given by comparing
-                // StartPosition with EndPosition. The first axis to reach or pass its target sets
-                // Open, and the other axes are not driven after that frame.
+                // StartPosition with EndPosition. The door is Open once no axis moves any more,
+                // so every axis reaches its target.
                 if (a > EndPosition.x && StartPosition.x > EndPosition.x)
                     DoorTransform.position = new Vector3(a -= OpeningSpeed * Time.deltaTime, b, c);
                 else if (a <= EndPosition.x && StartPosition.x > EndPosition.x)
@@ -137,8 +138,8 @@ public class DoorTrigger : MonoBehaviour
             if (DoorType == DoorTypes.Swing)
             {
                 // Rotation follows the same per-axis rule as sliding, with OpeningSpeed read as
-                // degrees per second. The values compared are the ones eulerAngles returns, not
-                // the raw sum from Start.
+                // degrees per second. The angles compared are read back within 180 degrees of
+                // the start, so a swing across 0 or 360 still reaches the raw sum from Start.
                 if (y > EndRotation.y && StartRotation.y > EndRotation.y)
                     DoorTransform.eulerAngles = new Vector3(x, y -= OpeningSpeed * Time.deltaTime, z);
                 else if (y <= EndRotation.y && StartRotation.y > EndRotation.y)
@@ -168,6 +169,8 @@ public class DoorTrigger : MonoBehaviour
                 else if (z >= EndRotation.z && StartRotation.z < EndRotation.z)
                     DoorState = DoorStates.Open;
             }
+            // An axis that moved this frame keeps the door opening; once none moves, all have arrived.
+            DoorState = DoorTransform.position != position || DoorTransform.eulerAngles != angles ? DoorStates.Opening : DoorStates.Open;
 
          }
         
@@ -177,14 +180,15 @@ public class DoorTrigger : MonoBehaviour
             float b = DoorTransform.position.y;
             float c = DoorTransform.position.z;
             
-            float x = DoorTransform.eulerAngles.x;
-            float y = DoorTransform.eulerAngles.y;
-            float z = DoorTransform.eulerAngles.z;
+            float x = StartRotation.x + Mathf.DeltaAngle(StartRotation.x, DoorTransform.eulerAngles.x);
+            float y = StartRotation.y + Mathf.DeltaAngle(StartRotation.y, DoorTransform.eulerAngles.y);
+            float z = StartRotation.z + Mathf.DeltaAngle(StartRotation.z, DoorTransform.eulerAngles.z);
+            Vector3 position = DoorTransform.position, angles = DoorTransform.eulerAngles;
 
             if (DoorType == DoorTypes.Slide)
             {
                 // Closing mirrors opening with the targets swapped. The door heads back to
-                // StartPosition, and the first axis to arrive sets Closed.
+                // StartPosition, and it is Closed once no axis moves any more.
                 if (a > StartPosition.x && EndPosition.x > StartPosition.x)
                     DoorTransform.position = new Vector3(a -= OpeningSpeed * Time.deltaTime, b, c);
                 else if (a <= StartPosition.x && EndPosition.x > StartPosition.x)
@@ -244,6 +248,8 @@ public class DoorTrigger : MonoBehaviour
                 else if (z >= StartRotation.z && EndRotation.z < StartRotation.z)
                     DoorState = DoorStates.Closed;
             }
+            // An axis that moved this frame keeps the door closing; once none moves, all are back.
+            DoorState = DoorTransform.position != position || DoorTransform.eulerAngles != angles ? DoorStates.Closing : DoorStates.Closed;
         }
         if (ShowFeedback)
         {

@@ -19,6 +19,7 @@ public class Interaction : MonoBehaviour
 	private Interaction Instance;
 
 	private float CurrentMessageTime;
+	private float CurrentSuccessTime;
 	/// <summary>
 	/// Seconds an error or success message stays on screen.
 	/// </summary>
@@ -95,8 +96,7 @@ public class Interaction : MonoBehaviour
             }
         }        
 
-		// Error and success share one timer, so when both show at once it counts down twice as
-		// fast.
+		// Error and success each have their own timer.
 		if(ShowErrorFeedback){
             CurrentMessageTime -= Time.deltaTime;
             if (CurrentMessageTime <= 0)
@@ -107,10 +107,10 @@ public class Interaction : MonoBehaviour
 		}
 		
 		if(ShowSuccessFeedback){
-            CurrentMessageTime -= Time.deltaTime;
-            if (CurrentMessageTime <= 0)
+            CurrentSuccessTime -= Time.deltaTime;
+            if (CurrentSuccessTime <= 0)
             {
-				CurrentMessageTime = MessagePeriod;
+				CurrentSuccessTime = MessagePeriod;
                 ShowSuccessFeedback = false;
             }              
         }
@@ -193,9 +193,9 @@ public class Interaction : MonoBehaviour
         if(Active && Messages != null && Messages.Informatives != null && Messages.Informatives.Count > 0 )
         {
             string message;
-            // Informatives is indexed by language id, so it needs one entry per language up to the
-            // current id.
-            if (Messages.Informatives[LanguageId] == null)
+            // Informatives is indexed by language id; a language without an entry gets the
+            // missing-message text.
+            if (Messages.Informatives.Count <= LanguageId || Messages.Informatives[LanguageId] == null)
                 message = "Missing Message for: " + Language;
             else
                 message = Messages.Informatives[LanguageId];
@@ -406,9 +406,9 @@ public class Interaction : MonoBehaviour
                 bool exist = false;
                 for (int j = 0; j < MapManager.Instance.MapItems.Count; j++)
                 {
-                    // Map items are matched by name in the current language; a match is
+                    // Map items are matched by their first name, which every item has; a match is
                     // reactivated instead of added twice.
-                    if (MapManager.Instance.MapItems[j].Name[LanguageId] == MapItems[i].Name[LanguageId])
+                    if (MapManager.Instance.MapItems[j].Name[0] == MapItems[i].Name[0])
                     {
                         exist = true;
                         MapManager.Instance.MapItems[j].Active = true;
@@ -434,7 +434,7 @@ public class Interaction : MonoBehaviour
         if (Messages.Successes != null && Messages.Successes.Count >= 1 && ShowSuccessFeedback == false)
         {
             ShowSuccessFeedback = true;
-            CurrentMessageTime = MessagePeriod;
+            CurrentSuccessTime = MessagePeriod;
             Debug.Log("Feedback: " + Messages.Successes[CurrentSuccess]);
         }
     }

@@ -74,16 +74,16 @@ public class Interaction_Door : Interaction
 	} 
 
 	/// <summary>
-	/// Each axis steps toward its target independently; the state flips as soon as any axis whose
-	/// start and end differ reaches its target, so a door with several offset axes can stop before
-	/// the others finish.
+	/// Each axis steps toward its target independently; the state flips once no axis of any door
+	/// moves any more, so every door reaches its target on every offset axis.
 	/// </summary>
 	protected override void Update () 
 	{
 		base.Update();
 
-		// All doors share one DoorState, so the first door to arrive ends the motion for every
-		// door in the list.
+		// All doors share one DoorState, read before they move.
+		DoorStates state = DoorState;
+		bool moved = false;
 		foreach(DoorObject door in Doors)
 		{
 			Transform DoorTransform = door.DoorTransform;
@@ -91,9 +91,10 @@ public class Interaction_Door : Interaction
 			Vector3 StartRotation = door.StartRotation;
 			Vector3 EndPosition = door.EndPosition;
 			Vector3 EndRotation = door.EndRotation;
+			Vector3 position = DoorTransform.position, angles = DoorTransform.eulerAngles;
 
 			//-------------------------------------OPENING THE DOOR --------------
-			if(DoorState == DoorStates.Opening)
+			if(state == DoorStates.Opening)
 			{
 				//--- Find Cubes Position -
 				float doorx = DoorTransform.position.x;
@@ -102,9 +103,9 @@ public class Interaction_Door : Interaction
 				float doory = DoorTransform.position.y;
 				float doorz = DoorTransform.position.z;
 
-				float doorr = DoorTransform.eulerAngles.x;
-				float doorra = DoorTransform.eulerAngles.y;
-				float doorri = DoorTransform.eulerAngles.z;
+				float doorr = StartRotation.x + Mathf.DeltaAngle(StartRotation.x, DoorTransform.eulerAngles.x);
+				float doorra = StartRotation.y + Mathf.DeltaAngle(StartRotation.y, DoorTransform.eulerAngles.y);
+				float doorri = StartRotation.z + Mathf.DeltaAngle(StartRotation.z, DoorTransform.eulerAngles.z);
 
 				//-------------------------------------SLIDE DOOR -------------------
 				if(DoorType == DoorTypes.Slide)
@@ -190,18 +191,18 @@ public class Interaction_Door : Interaction
 
 	
 			//-------------------------------------CLOSING THE DOOR --------------			
-			if(DoorState == DoorStates.Closing)
+			if(state == DoorStates.Closing)
 			{
 				//--- Find Cubes Position -
 				float doorx = DoorTransform.position.x;
 				float doory = DoorTransform.position.y;
 				float doorz = DoorTransform.position.z;
 	
-				// Euler angles are read back in the 0 to 360 range, so a swing whose path crosses
-				// 0 or 360 can compare against a target it never reaches.
-				float doorr = DoorTransform.eulerAngles.x;
-				float doorra = DoorTransform.eulerAngles.y;
-				float doorri = DoorTransform.eulerAngles.z;
+				// Euler angles are read back within 180 degrees of the start, so a swing whose path
+				// crosses 0 or 360 still reaches its target.
+				float doorr = StartRotation.x + Mathf.DeltaAngle(StartRotation.x, DoorTransform.eulerAngles.x);
+				float doorra = StartRotation.y + Mathf.DeltaAngle(StartRotation.y, DoorTransform.eulerAngles.y);
+				float doorri = StartRotation.z + Mathf.DeltaAngle(StartRotation.z, DoorTransform.eulerAngles.z);
 
 				//-------------------------------------SLIDE DOOR -------------------
 				if(DoorType == DoorTypes.Slide)
@@ -283,7 +284,11 @@ public class Interaction_Door : Interaction
 						DoorState = DoorStates.Closed;
 				}
 			}
+			moved |= DoorTransform.position != position || DoorTransform.eulerAngles != angles;
 		}
+		// A door that moved this frame keeps the state; once none moves, every door has arrived.
+		if(state == DoorStates.Opening || state == DoorStates.Closing)
+			DoorState = moved ? state : (state == DoorStates.Opening ? DoorStates.Open : DoorStates.Closed);
 	}
 
 	protected override void LateUpdate()

@@ -214,7 +214,8 @@ public class Interaction_Read : Interaction
 
 			// Hovered documents are recognised by object name, and their highlight textures are
 			// loaded as the name plus "HL" plus locale.
-			switch(hit.collider.gameObject.name){
+			// While another document is still highlighted, the default branch restores it first.
+			hover: switch(hoverGO != null && hoverGO != hit.collider.gameObject ? string.Empty : hit.collider.gameObject.name){
 			case "IDCard":
 				textureToLoad = "IDCardHL" + locale;
 				Texture2D InfoHighIreTexture = new Texture2D(10,10);
@@ -262,8 +263,8 @@ public class Interaction_Read : Interaction
 				hit.collider.gameObject.renderer.material.mainTexture = UniTexture;
 				hoverGO = hit.collider.gameObject;
 				break;
-			// Anything else under the mouse restores the last hovered document's normal texture;
-			// hoverGO is kept, so this runs again on every frame off a document.
+			// Anything else under the mouse restores the last hovered document's normal texture
+			// and forgets it, then looks again, so a document under the mouse lights up at once.
 			default:
 				// returns cards etc to their original textures on unhover
 				if(hoverGO == null)
@@ -313,7 +314,8 @@ public class Interaction_Read : Interaction
 					JobsTexture = Resources.Load(textureToLoad, typeof(Texture2D)) as Texture2D;
 					hoverGO.renderer.material.mainTexture = JobsTexture;
 				}
-				break;
+				hoverGO = null;
+				goto hover;
 			}
 		
 

@@ -65,6 +65,12 @@ public class InventoryManager : MonoBehaviour {
 		
 		AlertList = new List<string>();
 	}
+
+	void OnDestroy () {
+		InventoryUpdateEvent -= InventoryManager_InventoryUpdateEvent;
+		GameManager.GameStartedEvent -= GameManager_GameStartedEvent;
+		GameManager.PlayerInstantiatedEvent -= GameManager_PlayerInstantiatedEvent;
+	}
 	
 	// Update is called once per frame
 	void Update () {

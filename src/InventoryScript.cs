@@ -114,8 +114,10 @@ public class InventoryScript : MonoBehaviour
     {
         // The path includes the current language folder, which is why a language change reloads
         // the file.
+        // A file that cannot be read gives null.
         string file = Application.streamingAssetsPath + "/" + gameSettings.LanguageString + "/" + ExternalFile;
-        return LoadSaveSerialiseXml.LoadFileViaPath<Inventory>(file);
+        try { return LoadSaveSerialiseXml.LoadFileViaPath<Inventory>(file); }
+        catch (System.Exception e) { print("Inventory load error: " + e.Message); return null; }
     }
 
     void GameSettings_LanguageChangedEvent(string language, int id)
@@ -123,7 +125,8 @@ public class InventoryScript : MonoBehaviour
         if (ExternalFile != null && ExternalFile != "" && !ExternalFile.Equals(string.Empty))
         {
             loadingExternalData = true;
-            Inventory = LoadInventory();
+            // Without a file in the new language the container keeps its inventory.
+            Inventory = LoadInventory() ?? Inventory;
             loadingExternalData = false;
         }
     }

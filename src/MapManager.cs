@@ -415,6 +415,8 @@ public class MapManager : MonoBehaviour {
 	{
 		ZoneTrigger.ZoneEnterEvent -= ZoneTrigger_ZoneEnterEvent;
 		ZoneTrigger.ZoneExitEvent -= ZoneTrigger_ZoneExitEvent;
+		GameSettings.LanguageChangedEvent -= GameSettings_LanguageChangedEvent;
+		ShellPlayback.ScreenUpdateEvent -= ShellPlayback_ScreenUpdateEvent;
 	}
 	
 	public void GameSettings_LanguageChangedEvent (string language, int id)

@@ -66,6 +66,7 @@ public class MultiDoorTrigger : MonoBehaviour {
     /// </summary>
     public List<string> CollisionIncludeList;
     private int doorCount;
+    private int movingAxes;
 
     // Use this for initialization
     void Start() {
@@ -115,6 +116,9 @@ public class MultiDoorTrigger : MonoBehaviour {
             StartRotation[i] = DoorTransform[i].eulerAngles;
             EndPosition[i] = StartPosition[i] + OffsetPos[i];
             EndRotation[i] = StartRotation[i] + OffsetRot[i];
+            // Every axis with an offset of the door's type has to arrive before the group is done.
+            Vector3 offset = DoorType == DoorTypes.Slide ? OffsetPos[i] : DoorType == DoorTypes.Swing ? OffsetRot[i] : Vector3.zero;
+            movingAxes += (offset.x != 0 ? 1 : 0) + (offset.y != 0 ? 1 : 0) + (offset.z != 0 ? 1 : 0);
         }
     }
 
@@ -142,9 +146,9 @@ public class MultiDoorTrigger : MonoBehaviour {
                 float xCoord = DoorTransform[i].position.x;
                 float yCoord = DoorTransform[i].position.y;
                 float zCoord = DoorTransform[i].position.z;
-                float xAngle = DoorTransform[i].eulerAngles.x;
-                float yAngle = DoorTransform[i].eulerAngles.y;
-                float zAngle = DoorTransform[i].eulerAngles.z;
+                float xAngle = StartRotation[i].x + Mathf.DeltaAngle(StartRotation[i].x, DoorTransform[i].eulerAngles.x);
+                float yAngle = StartRotation[i].y + Mathf.DeltaAngle(StartRotation[i].y, DoorTransform[i].eulerAngles.y);
+                float zAngle = StartRotation[i].z + Mathf.DeltaAngle(StartRotation[i].z, DoorTransform[i].eulerAngles.z);
                 if (DoorType == DoorTypes.Slide) {
                     if (xCoord > EndPosition[i].x) {
                         if (StartPosition[i].x > EndPosition[i].x) {
@@ -219,8 +223,8 @@ public class MultiDoorTrigger : MonoBehaviour {
                     }
                 }
 
-                // eulerAngles read back from Unity lie in 0 to 360, so an end angle below 0 or at
-                // or above 360 is never reached by these comparisons, and a value Unity reads back
+                // eulerAngles are read back within 180 degrees of the start, so an end angle below
+                // 0 or at or above 360 is still reached, though a value Unity reads back
                 // differently (for example x beyond 90) can move away from its target.
                 if (DoorType == DoorTypes.Swing) {
                     if (yAngle > EndRotation[i].y) {
@@ -305,9 +309,9 @@ public class MultiDoorTrigger : MonoBehaviour {
                 float xCoord = DoorTransform[i].position.x;
                 float yCoord = DoorTransform[i].position.y;
                 float zCoord = DoorTransform[i].position.z;
-                float xAngle = DoorTransform[i].eulerAngles.x;
-                float yAngle = DoorTransform[i].eulerAngles.y;
-                float zAngle = DoorTransform[i].eulerAngles.z;
+                float xAngle = StartRotation[i].x + Mathf.DeltaAngle(StartRotation[i].x, DoorTransform[i].eulerAngles.x);
+                float yAngle = StartRotation[i].y + Mathf.DeltaAngle(StartRotation[i].y, DoorTransform[i].eulerAngles.y);
+                float zAngle = StartRotation[i].z + Mathf.DeltaAngle(StartRotation[i].z, DoorTransform[i].eulerAngles.z);
                 if (DoorType == DoorTypes.Slide) {
                     if (xCoord > StartPosition[i].x) {
                         if (EndPosition[i].x > StartPosition[i].x) {
@@ -459,13 +463,12 @@ public class MultiDoorTrigger : MonoBehaviour {
             }
         }
 
-        // The count is per moving axis across all parts, not per part. It matches doorCount only
-        // when each part has exactly one moving axis, so a part offset on two axes would overshoot
-        // the total. With zero parts both counts are zero and this block runs every frame.
-        if (openCount == doorCount) {
+        // The count is per moving axis across all parts, so the group is done once every moving
+        // axis of every part has arrived; a group with none is done at once.
+        if (DoorState == DoorStates.Opening && openCount == movingAxes) {
             DoorState = DoorStates.Open;
         }
-        if (closeCount == doorCount) {
+        if (DoorState == DoorStates.Closing && closeCount == movingAxes) {
             DoorState = DoorStates.Closed;
         }
 

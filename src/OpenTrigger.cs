@@ -62,10 +62,10 @@ public class OpenTrigger : MonoBehaviour {
 
         // Action starts as the state the container is already in, not the next step.
         if (isOpen) {
-            Action = ActionType.Closed;
+            Action = ActionType.Open;
         }
         else {
-            Action = ActionType.Open;
+            Action = ActionType.Closed;
         }
 	}
 	
@@ -150,6 +150,8 @@ public class OpenTrigger : MonoBehaviour {
                 case "Closing":
                     Action = ActionType.Closing;
                     break;
+                default:
+                    return;
             }
 
             if (IsItemCache) {

@@ -109,8 +109,15 @@ using NorsaNex.LoadSaveAndSerialise;
 		// The mission file is read again whenever the language setting changes.
 		if (setLanguage != GameSettings.Instance.CurrentLanguage) {
 			setLanguage = GameSettings.Instance.CurrentLanguage;
+			Mission previous = WorkingMission;
 			LoadAndPopulateMissionData();
-			// The working task and subtask move to the same-named ones of the reloaded mission.
+			// The reloaded mission keeps the progress made so far, and the working task and subtask
+			// move to the same-named ones of it.
+			foreach (Task task in previous.Tasks) {
+				WorkingMission.Tasks[GetTaskID(task.Name)].Completed = task.Completed;
+				foreach (SubTask subTask in task.SubTasks)
+					WorkingMission.Tasks[GetTaskID(task.Name)].SubTasks[getSubTaskID(task.Name, subTask.Name)].Completed = subTask.Completed;
+			}
 			WorkingTask = WorkingMission.Tasks[GetTaskID(WorkingTask.Name)];
 			WorkingSubTask = WorkingTask.SubTasks[getSubTaskID(WorkingTask.Name, WorkingSubTask.Name)];
 		}
@@ -404,7 +411,7 @@ using NorsaNex.LoadSaveAndSerialise;
 		
 		int taskID = GetTaskID(task);
 
-		for (int i=0; i < WorkingMission.Tasks[taskID].SubTasks.Count; i++) {
+		for (int i=0; taskID != -1 && i < WorkingMission.Tasks[taskID].SubTasks.Count; i++) {
 			if (WorkingMission.Tasks[taskID].SubTasks[i].Name == subTask) {
 				subTaskID = i;
 				break;

@@ -313,8 +313,11 @@ public class TriggerScript : MonoBehaviour {
 				GUILayout.FlexibleSpace();
 				int curLang = GameSettings.Instance.CurrentLanguage;
 
-				// Language index 2 gets the German label; every other index falls back to English.
-				if (curLang == 2) {
+				// Triggers other than Talk show their action's name. For Talk, language index 2 gets
+				// the German label; every other index falls back to English.
+				if (Action != ActionType.Talk) {
+					GUILayout.Label (Action.ToString());
+				} else if (curLang == 2) {
 					GUILayout.Label ("Sprechen");
 				} else {
 					GUILayout.Label ("Speak");	

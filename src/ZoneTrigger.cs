@@ -30,9 +30,14 @@ public class ZoneTrigger : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// The events are static, so every ZoneTrigger receives every zone's enter; the ZoneName
-		// check below filters them.
+		// check below filters them. OnDestroy leaves them.
 		ZoneEnterEvent += ZoneTrigger_ZoneEnterEvent;
 		ZoneExitEvent += ZoneTrigger_ZoneExitEvent;
+	}
+
+	void OnDestroy() {
+		ZoneEnterEvent -= ZoneTrigger_ZoneEnterEvent;
+		ZoneExitEvent -= ZoneTrigger_ZoneExitEvent;
 	}
 
 	// Update is called once per frame
@@ -64,14 +69,15 @@ public class ZoneTrigger : MonoBehaviour {
 
 		//CHECK NEW ENABLED - DISABLED FIELD.
 			if (RequiredItemsList != null && RequiredItemsList.Length >= 1) {
-				// Counts matches per required name, so duplicate items in the inventory can raise
-				// the total and make a missing item go unnoticed.
+				// Counts each required name once, so duplicate items in the inventory cannot make
+				// up for a missing one.
 				int checkTotal = 0;
 				if (InventoryManager.Instance.PlayerInventory != null) {
 					foreach (string s in RequiredItemsList) {
 						foreach (InventoryItem i in InventoryManager.Instance.PlayerInventory.Items) {
 							if (i.Name == s) {
 								checkTotal++;
+								break;
 							}
 						}
 					}

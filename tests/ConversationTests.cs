@@ -57,6 +57,7 @@ public class ConversationTests
         Assert.Contains("screen FirstRun", p.Frame("press Action"));
         Assert.Contains("screen CustomisePlayer", p.Frame("click Single Player"));
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Output, "Ending Game"));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Output, "Calling Alert"));
         Assert.Matches(@"View the posters\n" + WorldTests.AtASpawnPoint, p.Frame("wait 10"));
     }
 
