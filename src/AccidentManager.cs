@@ -61,9 +61,10 @@ public class AccidentManager : MonoBehaviour
         GUILayout.FlexibleSpace();
         if (GUILayout.Button(InterfaceStrings.Instance.GUILanguages[GameSettings.Instance.CurrentLanguage].ButtonStrings.ContinueButton, GUILayout.Width(200), GUILayout.Height(30)))
         {
-            // Like the Pause menu's Quit, it stops the server, then reloading the current scene
-            // restarts the level.
-            NetworkManager.Instance.StartOrStopServer();
+            // Like the Pause menu's Quit, it stops a running server, then reloading the current
+            // scene restarts the level.
+            if (Network.peerType != NetworkPeerType.Disconnected)
+                NetworkManager.Instance.StartOrStopServer();
             Application.LoadLevel(Application.loadedLevelName);
             
         }

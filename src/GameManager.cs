@@ -178,7 +178,11 @@ public class GameManager : MonoBehaviour
 
     void OnDestroy()
     {
+        GameStartedEvent -= GameManager_GameStartedEvent;
+        PlayerInstantiatedEvent -= GameManager_PlayerInstantiatedEvent;
         SceneManager.GameEndedEvent -= GameManager_GameEndedEvent;
+        SceneManager.GameFeedbackEvent -= GameManager_GameFeedbackEvent;
+        Interaction.InteractionActiveEvent -= Interaction_InteractionActiveEvent;
     }
 
     /// <summary>
@@ -276,10 +280,11 @@ public class GameManager : MonoBehaviour
     /// </summary>
     void ShowPauseMenu()
     {
-        // The running activity's Activated flag is toggled before the switch. Entering QuickLinks
-        // then forces it false again, so opening QuickLinks always leaves the activity
-        // deactivated.
-        if (TaskManager.Instance.PerformingActivity != null)
+        // The running activity's Activated flag is toggled before the switch, except on the screens
+        // that ignore the button. Entering QuickLinks then forces it false again, so opening
+        // QuickLinks always leaves the activity deactivated.
+        if (TaskManager.Instance.PerformingActivity != null && ShellPlayback.CurrentGameScreen != ShellPlayback.GameScreen.Conversation &&
+            ShellPlayback.CurrentGameScreen != ShellPlayback.GameScreen.Reading && ShellPlayback.CurrentGameScreen != ShellPlayback.GameScreen.Accident)
             TaskManager.Instance.PerformingActivity.Activated = !TaskManager.Instance.PerformingActivity.Activated;
 
         switch (ShellPlayback.CurrentGameScreen)
@@ -288,7 +293,7 @@ public class GameManager : MonoBehaviour
             case ShellPlayback.GameScreen.Reading:
             case ShellPlayback.GameScreen.Accident:
                 // The Pause button is ignored during a conversation, while reading and on the
-                // accident screen. The activity toggle above has already run by this point.
+                // accident screen, and the activity is left as it is.
                 return;
 
             case ShellPlayback.GameScreen.QuickLinks:
@@ -419,9 +424,10 @@ public class GameManager : MonoBehaviour
             }
             if (GUILayout.Button(interfaceStrings.GUILanguages[GameSettings.Instance.CurrentLanguage].ButtonStrings.QuitButton, GUILayout.Height(40)))
             {
-                // Quit stops or toggles the server and then reloads the current scene. All scene
-                // state resets, but static fields such as events keep their subscribers.
-                networkManager.StartOrStopServer();
+                // Quit stops a running server or connection and then reloads the current scene.
+                // All scene state resets, and the destroyed objects leave the static events.
+                if (Network.peerType != NetworkPeerType.Disconnected)
+                    networkManager.StartOrStopServer();
                 Application.LoadLevel(Application.loadedLevel);
             }
             GUILayout.Space(10);
@@ -660,12 +666,10 @@ public class GameManager : MonoBehaviour
 						
 						ShellPlayback.CurrentConnectionType = ShellPlayback.ConnectionType.Host;
 						
-						// The connection type is saved under this key, but it is also written into
-						// CurrentClientConnection, which is the client-mode field. Start and the
-						// Multiplayer button read ConnectionType and CurrentClientConnection from
-						// LocalData.
+						// The connection type is saved under this key and in LocalData.ConnectionType,
+						// which Start and the Multiplayer button read back.
 						PlayerPrefs.SetString("EnginePlayback.ConnectionType", ((int)ShellPlayback.CurrentConnectionType).ToString());
-						gameSettings.Configuration.LocalData.CurrentClientConnection = (int)ShellPlayback.CurrentConnectionType;
+						gameSettings.Configuration.LocalData.ConnectionType = (int)ShellPlayback.CurrentConnectionType;
 					}
 					GUI.enabled = true;
 					GUILayout.Space(5);
@@ -684,7 +688,7 @@ public class GameManager : MonoBehaviour
 							networkManager.StartOrStopServer();
 						}
 						networkManager.StopServerSearch();
-						gameSettings.Configuration.LocalData.CurrentClientConnection = (int)ShellPlayback.CurrentConnectionType;
+						gameSettings.Configuration.LocalData.ConnectionType = (int)ShellPlayback.CurrentConnectionType;
 					}
 					GUI.enabled = true;
 					GUILayout.Space(5);
@@ -841,10 +845,9 @@ public class GameManager : MonoBehaviour
 				GUILayout.Label(interfaceStrings.GUILanguages[GameSettings.Instance.CurrentLanguage].TitleStrings.EnterServerInstructionTitle);
 				gameSettings.Configuration.GameData.HostServerName = GUILayout.TextField(gameSettings.Configuration.GameData.HostServerName);
 				GUILayout.Label(interfaceStrings.GUILanguages[GameSettings.Instance.CurrentLanguage].TitleStrings.EnterPortInstructionTitle);
-				// int.Parse throws on empty or non-numeric text. Clearing the port field raises
-				// FormatException inside OnGUI on that frame, and the number is rebuilt from the
-				// old value next frame.
-				gameSettings.Configuration.GameData.ServerPort = int.Parse(GUILayout.TextField(gameSettings.Configuration.GameData.ServerPort.ToString()));
+				// Empty or non-numeric text keeps the old port, and the field shows it again next
+				// frame.
+				gameSettings.Configuration.GameData.ServerPort = PortField(GUILayout.TextField(gameSettings.Configuration.GameData.ServerPort.ToString()), gameSettings.Configuration.GameData.ServerPort);
 				GUILayout.Label(interfaceStrings.GUILanguages[GameSettings.Instance.CurrentLanguage].TitleStrings.EnterPlayerInstructionTitle);
 				GameSettings.Instance.Configuration.PlayerData.PlayerName = GUILayout.TextField(GameSettings.Instance.Configuration.PlayerData.PlayerName);
 				GUILayout.Space(10);
@@ -870,8 +873,9 @@ public class GameManager : MonoBehaviour
 					setUpAServer = false;
 					
 					// The next screen is chosen in priority order: customise player, then
-					// countdown. Otherwise a direct spawn happens, but only in single player. A
-					// multiplayer host with neither option stays on SetConnection.
+					// countdown. Otherwise a direct spawn starts the game, but only in single
+					// player, so Update does not spawn again. A multiplayer host with neither
+					// option stays on SetConnection.
 					if (ShellOptions.CanCustomisePlayer)
 					{
 						ShellPlayback.CurrentGameScreen = ShellPlayback.GameScreen.CustomisePlayer;
@@ -882,6 +886,7 @@ public class GameManager : MonoBehaviour
 					}
 					else if (ShellPlayback.CurrentGameType == ShellPlayback.GameType.SinglePlayer)
 					{
+						gameStarted = true;
 						spawnManager.SpawnRandomLocation();
 						print ("Spawning Player!"); 
 						ShellPlayback.CurrentGameScreen = ShellPlayback.GameScreen.GamePlay;
@@ -988,7 +993,7 @@ public class GameManager : MonoBehaviour
 				GUILayout.Label("Type in the server IP");
 				gameSettings.Configuration.GameData.ServerIp = GUILayout.TextField(gameSettings.Configuration.GameData.ServerIp);
 				GUILayout.Label("Type in the server port");
-				gameSettings.Configuration.GameData.ServerPort = int.Parse(GUILayout.TextField(gameSettings.Configuration.GameData.ServerPort.ToString()));
+				gameSettings.Configuration.GameData.ServerPort = PortField(GUILayout.TextField(gameSettings.Configuration.GameData.ServerPort.ToString()), gameSettings.Configuration.GameData.ServerPort);
 				GUILayout.Space(10);
 				GUILayout.BeginHorizontal();
 				
@@ -1418,9 +1423,8 @@ public class GameManager : MonoBehaviour
                 GUILayout.Label(interfaceStrings.GUILanguages[GameSettings.Instance.CurrentLanguage].TitleStrings.InputHostServerNameTitle);
                 gameSettings.Configuration.GameData.HostServerName = GUILayout.TextField(gameSettings.Configuration.GameData.HostServerName, 100);
                 GUILayout.Label(interfaceStrings.GUILanguages[GameSettings.Instance.CurrentLanguage].TitleStrings.InputHostServerPortTitle);
-                // Same parse rule as the other port fields: a non-numeric entry throws
-                // FormatException within OnGUI.
-                gameSettings.Configuration.GameData.ServerPort = int.Parse(GUILayout.TextField(gameSettings.Configuration.GameData.ServerPort.ToString(), 100));
+                // Same parse rule as the other port fields: a non-numeric entry keeps the old port.
+                gameSettings.Configuration.GameData.ServerPort = PortField(GUILayout.TextField(gameSettings.Configuration.GameData.ServerPort.ToString(), 100), gameSettings.Configuration.GameData.ServerPort);
                 GUILayout.Space(5);
                 string btnDisplayText = string.Empty;
                 if (!networkManager.ServerStarted)
@@ -1829,18 +1833,28 @@ public class GameManager : MonoBehaviour
     }
 
 	/// <summary>
-	/// Stops or toggles the server, then reloads the scene.
+	/// Stops a running server or connection, then reloads the scene.
 	/// </summary>
 	public void GameManager_GameEndedEvent()
 	{
         print("Ending Game");
-        NetworkManager.Instance.StartOrStopServer();
+        if (Network.peerType != NetworkPeerType.Disconnected)
+            NetworkManager.Instance.StartOrStopServer();
         Application.LoadLevel(Application.loadedLevel);
 	}
 	
 	private void GameManager_GameFeedbackEvent()
 	{
         print("Calculating Feedback!");
+	}
+
+	/// <summary>
+	/// The port typed into a port field, or the port it had when the text is not a number.
+	/// </summary>
+	int PortField(string text, int port)
+	{
+		int typed;
+		return int.TryParse(text, out typed) ? typed : port;
 	}
 
 	/// <summary>

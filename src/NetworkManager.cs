@@ -87,10 +87,11 @@ public class NetworkManager : MonoBehaviour
             catch (System.Exception ex)
             {
                 print("Error: " + ex.Message.ToString());
+                return;
             }
 
-            // Runs even if InitializeServer threw, so an announcement can start for a server that
-            // is not running.
+            // Runs only once the server is up, so no announcement is made for a server that is
+            // not running.
             this.InitialiseBroardcast();
         }
     }
@@ -143,6 +144,9 @@ public class NetworkManager : MonoBehaviour
             catch (System.Exception ex)
             {
                 print("Failed to start server search: " + ex.Message.ToString());
+                // A later search can try again, on a socket of its own.
+                searchingForServer = false;
+                if (udpClient != null) { udpClient.Close(); udpClient = null; }
             }
         }
     }
@@ -252,9 +256,8 @@ public class NetworkManager : MonoBehaviour
         networkView.RPC("SendPlayerServerGameData", networkPlayer, data);
         print("Sent GameData to: " + networkPlayer.ToString());
 
-        // This again sends Network.player, which is the server's own id, not the joiner's, and
-        // buffers it for later joiners.
-        networkView.RPC("SendPlayerConnected", RPCMode.AllBuffered, Network.player);
+        // The joiner counts itself in OnConnectedToServer, so the buffered message is its own and
+        // RemoveRPCs drops it when it leaves.
     }
 
     /// <summary>
@@ -286,6 +289,7 @@ public class NetworkManager : MonoBehaviour
     private void OnConnectedToServer()
     { 
         print("I Have just connected to the server!");
+        networkView.RPC("SendPlayerConnected", RPCMode.AllBuffered, Network.player);
 
         // The host only logs whether the name is taken; the connection goes ahead either way.
         networkView.RPC("SendPlayerNameForCheck", RPCMode.Server, GameSettings.Instance.Configuration.PlayerData.PlayerName);
@@ -385,20 +389,17 @@ public class NetworkManager : MonoBehaviour
     [RPC] //Only sent to server players 
     private void SendPlayerNameForCheck(string name)
     {
-        // Logs once per known player, so a single check can print both "Name Taken!" and "Name
-        // ok!".
+        // Logs "Name Taken!" once a known player has the name, else "Name ok!" once.
         foreach (KeyValuePair<int, PlayerData>
         nextPair in (PlayerDatabase.Instance.PlayerDictionary))
         {
                 if (nextPair.Value.PlayerName == name)
                 {
                     print("Name Taken!");
-                }
-                else
-                {
-                    print("Name ok!");
+                    return;
                 }
         }
+        print("Name ok!");
     }
     #endregion
 
@@ -456,6 +457,7 @@ public class NetworkManager : MonoBehaviour
         }
 
         udpClient.DropMulticastGroup(groupAddress);
+        udpClient.Close();
         udpClient = null;
 
         StopCoroutine("StartBroadcast");
@@ -468,28 +470,41 @@ public class NetworkManager : MonoBehaviour
     // This is the callback for servers beacons
     private void ServerLookup(System.IAsyncResult result) 
     {
-        // StopServerSearch closes the socket, which completes the pending receive: stop here.
-        if (!this.listening) return;
+        // StopServerSearch closes the socket, which completes the pending receive: stop here. The
+        // socket and the sender are held here, as the search can close and drop them meanwhile.
+        UdpClient client = udpClient;
+        if (!this.listening || client == null) return;
 
-        // Get the data
-        byte[] receiveBytes = udpClient.EndReceive(result, ref remoteEnd);
-        // The sender's address becomes the connect IP.
-        string ip = remoteEnd.Address.ToString();
-
-        // Convert data to string
-        string data = Encoding.UTF8.GetString(receiveBytes);
-        print(data);
-
-        // Update the list
-        if (!serverDictionary.ContainsKey(data))
+        try
         {
-            serverDictionary.Add(data, ip);
+            // Get the data
+            IPEndPoint sender = null;
+            byte[] receiveBytes = client.EndReceive(result, ref sender);
+            // The sender's address becomes the connect IP.
+            string ip = sender.Address.ToString();
+
+            // Convert data to string
+            string data = Encoding.UTF8.GetString(receiveBytes);
+            print(data);
+
+            // Update the list: a new list replaces it, so the GUI never reads one half-written.
+            if (!serverDictionary.ContainsKey(data))
+            {
+                Dictionary<string, string> servers = new Dictionary<string, string>(serverDictionary);
+                servers.Add(data, ip);
+                serverDictionary = servers;
+            }
+
+            // Restart listening for udp data packages if searching has not ceased
+            if (this.listening)
+            {
+                client.BeginReceive(new System.AsyncCallback(ServerLookup), null);
+            }
         }
-
-        // Restart listening for udp data packages if searching has not ceased
-        if (this.listening)
+        catch (System.Exception ex)
         {
-            udpClient.BeginReceive(new System.AsyncCallback(ServerLookup), null);
+            // A search stopped meanwhile has closed the socket; any other failure is printed.
+            if (this.listening) print("Server search receive failed: " + ex.Message);
         }
     }
     #endregion

@@ -81,8 +81,7 @@ public class SceneManager : MonoBehaviour
 
         LoadAndPopulateEnviroItemData();
 
-        // These handlers are static events and are not removed in OnDestroy, so they live on after
-        // this object is destroyed.
+        // These handlers are static events, so OnDestroy removes them again.
         SceneManager.GameEndedEvent += new SceneManager.GameEndedEventHandler(SceneManager_GameEndedEvent);
         SceneManager.GameFeedbackEvent += new SceneManager.GameFeedbackEventHandler(SceneManager_GameFeedbackEvent);
         SceneManager.UpdateFeedbackEvent += new SceneManager.UpdateFeedbackEventHandler(SceneManager_UpdateFeedbackEvent);
@@ -172,6 +171,10 @@ public class SceneManager : MonoBehaviour
 
 	void OnDestroy() 
     {
+        SceneManager.GameEndedEvent -= new SceneManager.GameEndedEventHandler(SceneManager_GameEndedEvent);
+        SceneManager.GameFeedbackEvent -= new SceneManager.GameFeedbackEventHandler(SceneManager_GameFeedbackEvent);
+        SceneManager.UpdateFeedbackEvent -= new SceneManager.UpdateFeedbackEventHandler(SceneManager_UpdateFeedbackEvent);
+        ShellPlayback.ScreenUpdateEvent -= new ShellPlayback.ScreenUpdateEventHandler(SceneManager_ScreenUpdateEvent);
 	}
 
     #region Event helpers to Feedback Screen

@@ -85,8 +85,8 @@ public class SpawnManager : MonoBehaviour
             }
         }
 
-        // Picks among free points only; if none are free, Count is 0 and the indexing below
-        // throws.
+        // Picks among free points only; if none are free, any of the team's points will do.
+        if (spawnPoints.Count == 0) spawnPoints.AddRange(redSpawnPoints);
         int pos = Random.Range(0, spawnPoints.Count);
 
         GameObject go = spawnPoints[pos];
@@ -121,6 +121,7 @@ public class SpawnManager : MonoBehaviour
             }
         }
 
+        if (spawnPoints.Count == 0) spawnPoints.AddRange(blueSpawnPoints);
         int pos = Random.Range(0, spawnPoints.Count);
 
         GameObject go = spawnPoints[pos];
@@ -177,6 +178,7 @@ public class SpawnManager : MonoBehaviour
             }
         }
 
+        if (spawnPoints.Count == 0) { spawnPoints.AddRange(redSpawnPoints); spawnPoints.AddRange(blueSpawnPoints); }
         int pos = Random.Range(0, spawnPoints.Count);
         GameObject go = spawnPoints[pos];
 

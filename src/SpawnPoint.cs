@@ -7,6 +7,7 @@ public class SpawnPoint : MonoBehaviour
 {
     public bool Occupied = false;
     public string Occupier;
+    int inside;
 	
 	
 	void Start () {
@@ -23,13 +24,15 @@ public class SpawnPoint : MonoBehaviour
         // The last object to enter becomes the occupier, replacing any earlier one.
         Occupier = other.name;
         Occupied = true;
+        inside++;
        
     }
 
     void OnTriggerExit(Collider other)
     {
-        // Only the recorded occupier clears the point, so other objects leaving do not free it.
-        if (other.name == Occupier)
+        // Only the last object to leave frees the point, so one leaving while another stays
+        // does not free it.
+        if (--inside <= 0)
         { 
             Occupier = string.Empty;
             Occupied = false;

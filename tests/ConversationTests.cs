@@ -58,6 +58,7 @@ public class ConversationTests
         Assert.Contains("screen CustomisePlayer", p.Frame("click Single Player"));
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Output, "Ending Game"));
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Output, "Calling Alert"));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Output, "Interaction Active Event: TransportPoster : True"));
         Assert.Matches(@"View the posters\n" + WorldTests.AtASpawnPoint, p.Frame("wait 10"));
     }
 

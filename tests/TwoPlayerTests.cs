@@ -9,7 +9,11 @@ public class TwoPlayerTests
     [Fact]
     public void AHostListensAnnouncesShowsItsDetailsOnPauseAndQuits()
     {
-        Play p = Play.Run(Host.Concat(new[] { "wait 30", "click Continue", "press Pause", "click Continue", "press Pause", "click Quit", "wait 1" }).ToArray());
+        Play p = Play.Run(Host.Take(3).Concat(new[] { "field 2 ", "field 2 25001" }).Concat(Host.Skip(3)).Concat(new[] { "wait 30", "click Continue", "press Pause", "click Continue", "press Pause", "click Quit", "wait 1" }).ToArray());
+        string cleared = p.Frame("field 2 |");
+        Assert.DoesNotContain("ERROR", cleared);
+        Assert.Contains("field #2: 25000", cleared);
+        Assert.Contains("field #2: 25001", p.Frame("field 2 25001"));
         Assert.Contains("Server Started", p.Output);
         Assert.Contains("sent message: Interview Room", p.Next("wait 30"));
         Assert.Contains("screen Waiting", p.Next("click Continue"));
@@ -26,9 +30,13 @@ public class TwoPlayerTests
     public void AClientJoinsByAddressAndTakesTheHostsMatchSettings()
     {
         Play[] both = Play.Together(
-            new[] { "click FlagIreland", "click Game Settings", "click Settings", "click No", "click Back", "click Multiplayer", "click Set up a Server", "click Start Server", "wait 100" },
-            new[] { "wait 40", "click FlagIreland", "click Multiplayer", "click Connect to a Server", "click Manual Connection", "click Connect to server", "wait 30", "press Pause", "click Game Settings", "click Settings" });
+            new[] { "click FlagIreland", "click Game Settings", "click Settings", "click No", "click Back", "click Multiplayer", "click Set up a Server", "click Start Server", "wait 160" },
+            new[] { "wait 40", "click FlagIreland", "click Multiplayer", "click Connect to a Server", "click Manual Connection", "click Connect to server", "wait 30", "click Back",
+                "click FlagIreland", "click Multiplayer", "click Connect to a Server", "click Manual Connection", "click Connect to server", "wait 30", "press Pause", "click Game Settings", "click Settings" });
         Play client = both[1];
+        // Joining again after leaving counts the host and this player, not the departed one.
+        string again = client.Output.Substring(client.Output.LastIndexOf("=== click Manual Connection"));
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(again, "Player connected recieved").Count);
         Assert.Contains("Event Screen Updated to: Connecting", client.Output);
         Assert.Contains("I Have just connected to the server!", client.Output);
         Assert.Contains("matchSettings updated to match server", client.Output);
@@ -55,7 +63,7 @@ public class TwoPlayerTests
     {
         Play[] both = Play.Together(
             new[] { "click FlagIreland", "click Game Settings", "click Multiplayer", "click On", "click Off", "click Start Server", "wait 160", "click Stop Server" },
-            new[] { "wait 30", "click FlagIreland", "click Game Settings", "click Multiplayer", "click Client", "click Automatic Connection", "wait 40", "click Interview Room", "wait 20", "click Disconnect", "wait 5" });
+            new[] { "wait 30", "click FlagIreland", "click Game Settings", "click Multiplayer", "click Client", "click Automatic Connection", "wait 40", "click Interview Room", "wait 20", "click Disconnect", "wait 5", "click Settings", "click Multiplayer" });
         Play host = both[0], client = both[1];
         Assert.Contains("[Off]", host.Frame("click On"));
         Assert.Contains("[Stop Server]", host.Frame("click Start Server"));
@@ -65,6 +73,7 @@ public class TwoPlayerTests
         Assert.Contains("Connected to: Interview Room", joined);
         Assert.Matches(@"Ping: \d+", joined);
         Assert.Contains("screen Settings", client.Frame("wait 5"));
+        Assert.Contains("[Client] (disabled)", client.Frame("click Multiplayer"));
     }
 
     [Fact]
