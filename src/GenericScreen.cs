@@ -73,7 +73,7 @@ public class GenericScreen : MonoBehaviour
 
         }
 
-        // These handlers are never removed in OnDestroy, so a destroyed screen stays on the static
+        // OnDestroy removes these handlers again, so a destroyed screen leaves the static
         // invocation list.
         MouseOverEvent += new MouseOverEventHandler(GenericScreen_MouseOverEvent);
         SelectedItemUpdateEvent += new SelectedItemUpdateEventHandler(GenericScreen_SelectedItemUpdateEvent);
@@ -157,12 +157,14 @@ public class GenericScreen : MonoBehaviour
                 }
 
 
-                // Only ArgumentOutOfRangeException is caught, so a null Name list still throws.
+                // Only ArgumentOutOfRangeException is caught, so a null Name list still throws. The
+                // name is looked up before the group opens, so a missing one leaves no group open.
                 try
                 {
+                    string itemName = ScreenItems[i].Name[LanguageId];
                     GUILayout.BeginHorizontal(GUILayout.Width(ScreenItems[i].Width));
                     GUILayout.FlexibleSpace();
-                    GUILayout.Label(ScreenItems[i].Name[LanguageId]);
+                    GUILayout.Label(itemName);
                     GUILayout.FlexibleSpace();
                     GUILayout.EndHorizontal();
                 }
@@ -208,8 +210,9 @@ public class GenericScreen : MonoBehaviour
             GUI.skin = ScreenSkin;
 
         string Title = string.Empty;
+		// A language without a title of its own gets the first one.
 		if (ScreenTitle != null && ScreenTitle.Count >= 1)
-            Title = ScreenTitle[LanguageId];
+            Title = ScreenTitle[ScreenTitle.Count > LanguageId ? LanguageId : 0];
 
         // When DrawBackgroundRect is false, this style has no background texture, so the area
         // draws no box.
@@ -265,14 +268,13 @@ public class GenericScreen : MonoBehaviour
         GUILayout.BeginArea(MasterCont, GUI.skin.box);
         // setup fallback text in case e.g. L or R Titles missing from XML
         string LTitle = "Left";
-        // A List indexer throws ArgumentOutOfRangeException, not KeyNotFoundException, so a
-        // missing translation escapes this catch.
+        // A List indexer throws ArgumentOutOfRangeException for a missing translation.
         try
         {
         	if (BottomBar.LTitle != null && BottomBar.LTitle.Count >= 1)
         	    LTitle = BottomBar.LTitle[LanguageId];
         }
-        catch (KeyNotFoundException)
+        catch (ArgumentOutOfRangeException)
         {
             print("Left title has not been populated for language: " + LanguageString);
         }
@@ -304,11 +306,11 @@ public class GenericScreen : MonoBehaviour
             {
                 Value = SelectedItem.Description[LanguageId];
             }
-            catch (KeyNotFoundException) // take default english in case of partialy translated
+            catch (ArgumentOutOfRangeException) // take default english in case of partialy translated
             {
             	Value = SelectedItem.Description[0];
             }
-            catch (ArgumentOutOfRangeException) // item has no translations
+            catch (KeyNotFoundException) // item has no translations
             {
                 Value = "Missing Description";
             }
@@ -350,15 +352,14 @@ public class GenericScreen : MonoBehaviour
         	if (BottomBar.RTitle != null && BottomBar.RTitle.Count >= 1)
             RTitle = BottomBar.RTitle[LanguageId];
         }
-        catch (KeyNotFoundException)
+        catch (ArgumentOutOfRangeException)
         {
             print("Right title has not been populated for language: " + LanguageString);
         }
         // right bottom bar button
         GUIContent rbutContent = new GUIContent(RTitle, "rButton");
-        // The plain title string is passed, so this button has no tooltip and rbutContent goes
-        // unused.
-        if (GUI.Button(rbut, RTitle))
+        // The content carries the "rButton" tooltip that PerformMouseOver looks for.
+        if (GUI.Button(rbut, rbutContent))
         {
             if (BottomBar.GoRight != ShellPlayback.GameScreen.Null)
                 GameManager.Instance.ShellPlayback.CurrentGameScreen = BottomBar.GoRight;
@@ -378,6 +379,9 @@ public class GenericScreen : MonoBehaviour
     {
         // setup to not update current language
         GameSettings.LanguageChangedEvent -= GameSettings_LanguageChangedEvent;
+        ShellPlayback.ScreenUpdateEvent -= ShellPlayback_ScreenUpdateEvent;
+        MouseOverEvent -= GenericScreen_MouseOverEvent;
+        SelectedItemUpdateEvent -= GenericScreen_SelectedItemUpdateEvent;
     }
 
     /// <summary>

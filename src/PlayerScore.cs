@@ -33,7 +33,7 @@ public class PlayerScore : MonoBehaviour
         //Create another group element here which is clipped
         //because we are putting an image inside it that is larger
         //than the Group we are creating
-        GUI.BeginGroup(new Rect(0, 0, curScore / maxScore * scoreBarLength, 32));
+        GUI.BeginGroup(new Rect(0, 0, (float)curScore / maxScore * scoreBarLength, 32));
 
         //Draw the foreground image
         GUI.Box(new Rect(0, 0, scoreBarLength, 32), fgImage);

@@ -25,7 +25,7 @@ public class Screen_Feedback : GenericScreen
         // Set after base.Start, so the inspector value for ThisScreen is overwritten.
         ThisScreen = ShellPlayback.GameScreen.Feedback;
 
-        // This subscription is never removed, including in OnDestroy.
+        // OnDestroy removes this subscription again.
         SceneManager.UpdateFeedbackEvent += new SceneManager.UpdateFeedbackEventHandler(SceneManager_UpdateFeedbackEvent);
     }
 
@@ -62,6 +62,7 @@ public class Screen_Feedback : GenericScreen
 
     public override void OnDestroy()
     {
+        SceneManager.UpdateFeedbackEvent -= new SceneManager.UpdateFeedbackEventHandler(SceneManager_UpdateFeedbackEvent);
         base.OnDestroy();
     }
 

@@ -85,15 +85,10 @@ public class Screen_FeedbackVelnefen : GenericScreen
     }
 
     /// <summary>
-    /// When this object is destroyed while another screen is current, the language handler stays
-    /// subscribed.
+    /// Whichever screen is current, the handlers leave the static events.
     /// </summary>
     public override void OnDestroy()
     {
-        // do not bill the screen items if we are not on the right screen
-        if (CurrentScreen != ThisScreen)
-            return;
-
         base.OnDestroy();
     }
 

@@ -89,11 +89,10 @@ public class Screen_Firstrun : GenericScreen
             GUILayout.Space(40);
             try
             {
-                // A List indexer throws ArgumentOutOfRangeException, not KeyNotFoundException, so
-                // a missing entry for this language escapes the catch.
+                // A List indexer throws ArgumentOutOfRangeException for a missing entry.
                 GUILayout.Label(FirstRunContent[LanguageId]);
             }
-            catch (KeyNotFoundException)
+            catch (System.ArgumentOutOfRangeException)
             {
                 GUILayout.Label(FirstRunContent[0]); // default to total string
             }

@@ -79,7 +79,8 @@ public class Screen_InstructionsInPause : GenericScreen
             // Changes the shared skin label alignment; GenericScreen.OnGUI restores it once the
             // content is drawn.
             GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-            GUILayout.Label(Message[LanguageId]);
+            // A language without a message of its own gets the first one.
+            GUILayout.Label(Message[Message.Count > LanguageId ? LanguageId : 0]);
             GUILayout.Space(20);
 
             GUILayout.FlexibleSpace();
@@ -100,9 +101,8 @@ public class Screen_InstructionsInPause : GenericScreen
         // The texture is inset 10 px inside the box on every side.
         Rect r = new Rect(10, 10, g.width - 20, g.height - 20);
 
-        // The index is read before the null check on the item, so too few textures throws instead
-        // of taking the else branch.
-        if (Instructions != null && Instructions[LanguageId] != null)
+        // Too few textures take the else branch, as a missing one does.
+        if (Instructions != null && Instructions.Count > LanguageId && Instructions[LanguageId] != null)
         {
             GUI.BeginGroup(g, GUI.skin.box);
             GUI.DrawTexture(r, Instructions[LanguageId], ScaleMode.StretchToFill);

@@ -136,7 +136,6 @@ public class Screen_Introduction : GenericScreen {
 	
 	// Triggered when the instance is destoryed
 	public override void OnDestroy() {
-		if(CurrentScreen != ThisScreen) return;
 		base.OnDestroy();
 	}
 	

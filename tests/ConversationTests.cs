@@ -59,6 +59,8 @@ public class ConversationTests
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Output, "Ending Game"));
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Output, "Calling Alert"));
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Output, "Interaction Active Event: TransportPoster : True"));
+        // The Advice screen's own line and the map's, and none from the screens the reload destroyed.
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(p.Output, "Event Screen Updated to: FeedbackVelnefen").Count);
         Assert.Matches(@"View the posters\n" + WorldTests.AtASpawnPoint, p.Frame("wait 10"));
     }
 

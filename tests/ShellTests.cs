@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 /// <summary>Jobs 1-8: the menu shell, driven through the start with typed commands.</summary>
@@ -34,6 +37,28 @@ public class ShellTests
         Assert.Contains("[English-Britain]", p.Frame("click English-Ireland"));
         Assert.Contains("[Deutsch]", p.Frame("click English-Britain"));
         Assert.Contains("== Spieleinstellungen ==", p.Frame("click English-Britain"));
+    }
+
+    [Fact]
+    public void AScreenWhoseTextsLackTheLanguageDrawsWithTheFirstOnes()
+    {
+        Screen_Instructions screen = null;
+        Engine.BuildPrefab(() => { GameObject go = new GameObject("how"); screen = go.AddComponent<Screen_Instructions>(); return go; });
+        screen.ThisScreen = ShellPlayback.GameScreen.Instructions;
+        screen.ScreenTitle = new List<string> { "How to play" };
+        screen.ScreenItems = new List<ScreenItem> { new ScreenItem { Name = new List<string> { "Item" }, Image = new List<Texture> { new Texture2D("Icon") }, Description = new List<string> { "What it does" } } };
+        screen.ItemEmptyStyle = screen.ItemSelectedStyle = new GUIStyle();
+        screen.DrawBottomBar = true;
+        screen.BottomBar = new BottomBar { LTitle = new List<string> { "Back" }, RTitle = new List<string> { "Play" } };
+        screen.Message = new List<string> { "Walk with the arrow keys" };
+        screen.Instructions = new List<Texture> { new Texture2D("Instructions") };
+        Engine.Invoke(screen, "GameSettings_LanguageChangedEvent", new object[] { "Deutsch", 2 });
+        Engine.Invoke(screen, "ShellPlayback_ScreenUpdateEvent", new object[] { ShellPlayback.GameScreen.Instructions });
+        List<string> printed = new List<string>();
+        Action<string> output = Engine.Output;
+        Engine.Output = printed.Add;
+        try { Engine.Invoke(screen, "OnGUI", null); } finally { Engine.Output = output; }
+        Assert.Empty(printed.FindAll(line => line.StartsWith("ERROR")));
     }
 
     [Fact]
