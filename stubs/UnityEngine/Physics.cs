@@ -71,8 +71,9 @@ namespace UnityEngine
                 float step = axis == 0 ? motion.y : axis == 1 ? motion.x : motion.z;
                 if (step == 0) continue;
                 Vector3 delta = axis == 0 ? new Vector3(0, step, 0) : axis == 1 ? new Vector3(step, 0, 0) : new Vector3(0, 0, step);
+                Vector3 from = Min, to = Max;
                 transform.position += delta;
-                Collider blocker = Blocker();
+                Collider blocker = Blocker(from, to);
                 if (blocker == null) continue;
                 Vector3 normal;
                 if (axis == 0 && step < 0)
@@ -91,11 +92,13 @@ namespace UnityEngine
             foreach (ControllerColliderHit hit in hits) gameObject.SendMessage("OnControllerColliderHit", hit, SendMessageOptions.DontRequireReceiver);
         }
 
-        Collider Blocker()
+        /// <summary>A solid box it comes to overlap; one it already overlapped before the step
+        /// (another character spawned beside it) lets it walk out.</summary>
+        Collider Blocker(Vector3 from, Vector3 to)
         {
             Vector3 min = Min, max = Max;
             foreach (Collider c in Physics.All())
-                if (!c.isTrigger && c.transform.root != transform.root && c.Overlaps(min, max)) return c;
+                if (!c.isTrigger && c.transform.root != transform.root && c.Overlaps(min, max) && !c.Overlaps(from, to)) return c;
             return null;
         }
     }
