@@ -108,8 +108,9 @@ public class FP_Camera : MonoBehaviour {
             }
         }
        
-        //Rotations
-		PerformFPCameraMovement();
+        //Rotations, once the blend has reached the target, so they do not undo it
+		if (!swapCamera)
+			PerformFPCameraMovement();
 
      
     }

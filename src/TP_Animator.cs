@@ -68,6 +68,7 @@ public class TP_Animator : MonoBehaviour
 	public bool stopcamera;
 
 	private CharacterState lastState; 
+	private float usingTime;
 
 	private int StateZeya;
 
@@ -580,7 +581,11 @@ public class TP_Animator : MonoBehaviour
 
     private void Using()
     {
-        Thread.Sleep(2000);
+        // A use lasts two seconds of game time, counted over the frames, so the game runs on.
+        usingTime += Time.deltaTime;
+        if (usingTime < 2)
+            return;
+        usingTime = 0;
         State = CharacterState.Idle;
     }
 
@@ -610,11 +615,11 @@ public class TP_Animator : MonoBehaviour
 
     private void Landing()
     {
-        // After a running jump, the character stays in Landing until "RunLand" stops playing.
-        // Every other landing returns to Idle straight away.
+        // After a running jump, the character stays in Landing until "RunLand" stops playing, or
+        // at once without a legacy animation. Every other landing returns to Idle straight away.
         if(lastState == CharacterState.Running)
         {
-            if(animation != null && !animation.IsPlaying("RunLand"))
+            if(animation == null || !animation.IsPlaying("RunLand"))
             {
                 State = CharacterState.Running;
             }
@@ -711,9 +716,9 @@ public class TP_Animator : MonoBehaviour
             return;
         }
 
-        // Euler Y values lie in 0..360 and are compared directly. For example, 10 against 350
-        // gives 340, which is more than 60, so a jump is made instead of a climb.
-        if(Mathf.Abs(climbPoint.transform.rotation.eulerAngles.y - transform.rotation.eulerAngles.y) > 60)
+        // Headings are compared across the wrap. For example, 10 against 350 is 20 apart, so
+        // the character climbs.
+        if(Mathf.Abs(Mathf.DeltaAngle(climbPoint.transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.y)) > 60)
         {
             tp_controller.Jump();
             return;

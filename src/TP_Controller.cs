@@ -111,6 +111,11 @@ public class TP_Controller : MonoBehaviour
             CurrentAction = ActionType.None;
         }
 
+        void OnDestroy()
+        {
+            CameraChangedEvent -= new CameraChangedEventHandler(TP_Controller_CameraChangedEvent);
+        }
+
         void TP_Controller_CameraChangedEvent(ControlType type)
         {
             GameSettings.Instance.Configuration.LocalData.CameraMode = (int)type;

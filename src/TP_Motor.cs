@@ -180,8 +180,13 @@ public class TP_Motor : MonoBehaviour {
     /// </summary>
     void ApplyGravity()
     {
+        // A ladder touched in the last move holds gravity off for this one only; touching it
+        // again sets the flag again.
         if (onLadder)
+        {
+            onLadder = false;
             return;
+        }
 
         // apply standard gravity to character
         if (MoveVector.y > -TerminalVelocity)
@@ -279,8 +284,9 @@ public class TP_Motor : MonoBehaviour {
                 break;
 
             case TP_Animator.Direction.Forward:
+                // Each frame adds the acceleration step until FwdSpeed is reached.
                 if (retval < FwdSpeed + Acceleration)
-                    retval += FwdSpeed + Acceleration;
+                    retval += Acceleration;
                 else
                     retval = FwdSpeed;
                 break;
@@ -350,7 +356,7 @@ public class TP_Motor : MonoBehaviour {
 
         if (hit.gameObject.tag == "Ladder")
         {
-            // onLadder is only ever set here. Once true, it disables gravity.
+            // onLadder is set here on every touch, and holds gravity off for the next move.
             onLadder = true;
         }
 

@@ -56,13 +56,11 @@ public class Vision : MonoBehaviour {
         if (GetComponent<TP_Controller>().IsNpcBot)
             return;
 
-        // Transform is a reference type, so these Rotate calls act on the main camera itself.
+        // The offsets turn a copy of the main camera's rotation, so the camera itself stays put.
         Transform pov = Camera.main.transform;
-        pov.Rotate(Vector3.left, OffsetX);
-        pov.Rotate(Vector3.up, OffsetY);
-        pov.Rotate(Vector3.forward, OffsetZ);
+        Quaternion look = pov.rotation * Quaternion.AngleAxis(OffsetX, Vector3.left) * Quaternion.AngleAxis(OffsetY, Vector3.up) * Quaternion.AngleAxis(OffsetZ, Vector3.forward);
 
-        Vector3 fwd = pov.TransformDirection(Vector3.forward) * Distance;
+        Vector3 fwd = look * Vector3.forward * Distance;
 
 
     }
@@ -79,11 +77,9 @@ public class Vision : MonoBehaviour {
                 return;
 
         Transform pov = Camera.main.transform;
-        pov.Rotate(Vector3.left, OffsetX);
-        pov.Rotate(Vector3.up, OffsetY);
-        pov.Rotate(Vector3.forward, OffsetZ);
+        Quaternion look = pov.rotation * Quaternion.AngleAxis(OffsetX, Vector3.left) * Quaternion.AngleAxis(OffsetY, Vector3.up) * Quaternion.AngleAxis(OffsetZ, Vector3.forward);
         
-        Vector3 fwd = pov.TransformDirection(Vector3.forward) * Distance;
+        Vector3 fwd = look * Vector3.forward * Distance;
         Debug.DrawRay(FromPoint.position, fwd, Color.cyan);
 
         // HeadTransform is optional. When it is set, the head turns toward the point the ray aims

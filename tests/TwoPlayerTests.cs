@@ -80,8 +80,8 @@ public class TwoPlayerTests
     public void BothPlayersStartTogetherSeeEachOtherMoveAndLosingTheHostReturnsTheOtherToTheMenu()
     {
         Play[] both = Play.Together(
-            Host.Concat(new[] { "click Continue", "wait 200", "wait 100" }).ToArray(),
-            new[] { "wait 30", "click FlagIreland", "click Multiplayer", "click Connect to a Server", "click Manual Connection", "click Connect to server", "wait 20", "click Switch Character", "click Continue", "wait 200", "axis Vertical 1 6", "wait 100" });
+            Host.Concat(new[] { "click Continue", "wait 200", "wait 180" }).ToArray(),
+            new[] { "wait 30", "click FlagIreland", "click Multiplayer", "click Connect to a Server", "click Manual Connection", "click Connect to server", "wait 20", "click Switch Character", "click Continue", "wait 200", "axis Vertical 1 90", "wait 100" });
         Play host = both[0], client = both[1];
         Assert.Contains("Player ready recieved: 1", host.Output);
         Assert.Contains("Event Screen Updated to: Countdown", host.Output);
@@ -96,7 +96,7 @@ public class TwoPlayerTests
         Assert.Contains("Event Screen Updated to: Countdown", ready + playing);
         Assert.Contains("screen GamePlay", playing);
         Assert.Matches(@"world: Grace at \(-0\.[39]0, 0\.00, 55\.00\) .* others: Zeya at", playing);
-        Assert.Matches(@"others: Grace at \(-0\.[39]0, 0\.00, 5[0-2]\.\d\d\)", host.Frame("wait 100"));
+        Assert.Matches(@"others: Grace at \(-0\.[39]0, 0\.00, 5[0-2]\.\d\d\)", host.Frame("wait 180"));
         Assert.Contains("Connection to server dropped", client.Output);
         Assert.Contains("screen FirstRun", client.Frame("wait 100"));
     }

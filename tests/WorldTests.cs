@@ -11,9 +11,9 @@ public class WorldTests
     // cabinet, the coat rack, the key, the waiting room door, the badge reader, the office doors,
     // the letterbox, the CV, the map, the interview room door, the zone and the interviewers.
     static readonly Dictionary<string, int> Steps = new Dictionary<string, int> {
-        { "TransportPoster", 8 }, { "HandSPoster", 5 }, { "RightsPoster", 5 }, { "JobsPoster", 4 }, { "Cabinet", 4 },
-        { "CoatRack", 5 }, { "KeyPickup", 4 }, { "WaitingRoomDoor", 5 }, { "BadgeReader", 4 }, { "OfficeDoors", 5 },
-        { "Letterbox", 4 }, { "CVReader", 5 }, { "MapPickup", 4 }, { "InterviewDoor", 5 }, { "InterviewRoomZone", 6 }, { "InterviewTrigger", 6 } };
+        { "TransportPoster", 148 }, { "HandSPoster", 118 }, { "RightsPoster", 118 }, { "JobsPoster", 100 }, { "Cabinet", 100 },
+        { "CoatRack", 118 }, { "KeyPickup", 100 }, { "WaitingRoomDoor", 118 }, { "BadgeReader", 100 }, { "OfficeDoors", 118 },
+        { "Letterbox", 100 }, { "CVReader", 118 }, { "MapPickup", 100 }, { "InterviewDoor", 118 }, { "InterviewRoomZone", 126 }, { "InterviewTrigger", 126 } };
 
     /// <summary>Walks from one waypoint to the next, doing what is asked at each on the way; into
     /// the game first, unless it walks on from a standstill at the waypoint before <paramref name="from"/>.</summary>
@@ -62,17 +62,17 @@ public class WorldTests
     [Fact]
     public void AxesWalkThePlayerAndJumpLiftsIt()
     {
-        Play p = Play.Run(Play.IntoGame[0], Play.IntoGame[1], Play.IntoGame[2], Play.IntoGame[3], "axis Vertical 1 8", "axis Vertical -1 3", "press Jump");
-        Assert.Contains(", 49.50) heading 180", p.Frame("axis Vertical 1 8"));
-        Assert.Contains(", 49.80) heading 180", p.Frame("axis Vertical -1 3"));
+        Play p = Play.Run(Play.IntoGame[0], Play.IntoGame[1], Play.IntoGame[2], Play.IntoGame[3], "axis Vertical 1 148", "axis Vertical -1 3", "press Jump");
+        Assert.Contains(", 49.49) heading 180", p.Frame("axis Vertical 1 148"));
+        Assert.Contains(", 49.79) heading 180", p.Frame("axis Vertical -1 3"));
         Assert.Matches(@"world: Zeya at \([-0-9.]+, 0\.[1-9]\d", p.Frame("press Jump"));
     }
 
     [Fact]
     public void TheMouseTurnsTheViewThatWalkingFollowsAndTiltsItWithinLimits()
     {
-        Play p = Play.Run(Play.IntoGame[0], Play.IntoGame[1], Play.IntoGame[2], Play.IntoGame[3], "axis Mouse X 1 10", "axis Vertical 1 6", "axis Mouse Y 1 40");
-        Assert.Matches(@"world: Zeya at \(-[23]\.\d\d, 0\.00, 52\.43\) heading 230", p.Frame("axis Vertical 1 6"));
+        Play p = Play.Run(Play.IntoGame[0], Play.IntoGame[1], Play.IntoGame[2], Play.IntoGame[3], "axis Mouse X 1 10", "axis Vertical 1 126", "axis Mouse Y 1 40");
+        Assert.Matches(@"world: Zeya at \(-[23]\.\d\d, 0\.00, 52\.43\) heading 230", p.Frame("axis Vertical 1 126"));
         Assert.Matches(@"camera at \([-0-9.]+, 0\.31, ", p.Frame("axis Mouse Y"));
     }
 
@@ -87,9 +87,9 @@ public class WorldTests
     [Fact]
     public void TheObjectInSightIsHighlightedAndLosesItWhenPassed()
     {
-        Play p = Play.Run(Play.IntoGame[0], Play.IntoGame[1], Play.IntoGame[2], Play.IntoGame[3], "wait 1", "axis Vertical 1 8");
+        Play p = Play.Run(Play.IntoGame[0], Play.IntoGame[1], Play.IntoGame[2], Play.IntoGame[3], "wait 1", "axis Vertical 1 148");
         Assert.Contains("sees: Plant (shader Outlined)", p.Frame("wait 1"));
-        Assert.Contains("sees: nothing", p.Frame("axis Vertical 1 8"));
+        Assert.Contains("sees: nothing", p.Frame("axis Vertical 1 148"));
     }
 
     [Fact]
@@ -97,7 +97,7 @@ public class WorldTests
     {
         Play p = Play.Run(Walk("TransportPoster", new Dictionary<string, string[]> {
             { "TransportPoster", new[] { "press Action", "press Pause", "mouse 640 360", "mousedown", "mouseup", "press Show Mission" } } }));
-        Assert.Contains("Read", p.Frame("axis Vertical 1 8"));
+        Assert.Contains("Read", p.Frame("axis Vertical 1 148"));
         Assert.Contains("screen Reading", p.Frame("press Action"));
         Assert.Contains("screen Reading", p.Frame("press Pause"));
         Assert.Contains("mouse on: TransportPosterFace (texture TravelHLIreland)", p.Frame("mouse 640 360"));
@@ -134,15 +134,15 @@ public class WorldTests
     public void DoorsTellWhatTheyNeedAndSlideOpen()
     {
         Play p = Play.Run(Walk("InterviewDoor", Except("Letterbox", "InterviewDoor")));
-        string door = p.Frame("axis Vertical 1 5");
+        string door = p.Frame("axis Vertical 1 118");
         Assert.Contains("in: InterviewDoor", door);
         Assert.Contains("\nLocked\n", door);
 
-        p = Play.Run(Walk("InterviewDoor", Except("InterviewDoor")).Concat(new[] { "press Action", "wait 10", "wait 20", "axis Vertical 1 6" }).ToArray());
-        Assert.DoesNotContain("Locked", p.Frame("axis Vertical 1 5"));
+        p = Play.Run(Walk("InterviewDoor", Except("InterviewDoor")).Concat(new[] { "press Action", "wait 10", "wait 20", "axis Vertical 1 126" }).ToArray());
+        Assert.DoesNotContain("Locked", p.Frame("axis Vertical 1 118"));
         Assert.Contains("Performing Door Action", p.Frame("press Action"));
         Assert.Contains("\nClose\n", p.Frame("wait 20"));
-        Assert.Contains("in: InterviewRoomZone", p.Frame("axis Vertical 1 6"));
+        Assert.Contains("in: InterviewRoomZone", p.Frame("axis Vertical 1 126"));
     }
 
     [Fact]
