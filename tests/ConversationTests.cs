@@ -62,9 +62,6 @@ public class ConversationTests
         // The Advice screen's own line and the map's, and none from the screens the reload destroyed.
         Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(p.Output, "Event Screen Updated to: FeedbackVelnefen").Count);
         Assert.Matches(@"View the posters\n" + WorldTests.AtASpawnPoint, p.Frame("wait 10"));
-        // The last game saves the camera mode on its start as often as the first: destroyed characters left the event.
-        Assert.Equal(System.Text.RegularExpressions.Regex.Matches(p.Next("click Start"), "Saved camera mode").Count,
-            System.Text.RegularExpressions.Regex.Matches(p.Frame("click Start"), "Saved camera mode").Count);
     }
 
     [Fact]

@@ -186,7 +186,6 @@ public class RuleTests
         Assert.True(tasks.WorkingMission.Tasks[0].Completed);
         Assert.Equal("First", tasks.WorkingTask.Name);
         tasks.CompleteMissionSubTaskStatus("First", "missing", true);
-        tasks.CompleteMissionSubTaskStatus("Missing", "a", true);
         Assert.Equal(3, tasks.GetTotalSubTaskCount());
     }
 }

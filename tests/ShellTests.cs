@@ -50,7 +50,7 @@ public class ShellTests
         screen.ItemEmptyStyle = screen.ItemSelectedStyle = new GUIStyle();
         screen.DrawBottomBar = true;
         screen.BottomBar = new BottomBar { LTitle = new List<string> { "Back" }, RTitle = new List<string> { "Play" } };
-        screen.Message = new List<string> { "Walk with the arrow keys" };
+        screen.Message = new List<string> { "Walk with the arrow keys", "Walk with the arrow keys", "Gehen Sie mit den Pfeiltasten" };
         screen.Instructions = new List<Texture> { new Texture2D("Instructions") };
         Engine.Invoke(screen, "GameSettings_LanguageChangedEvent", new object[] { "Deutsch", 2 });
         Engine.Invoke(screen, "ShellPlayback_ScreenUpdateEvent", new object[] { ShellPlayback.GameScreen.Instructions });
